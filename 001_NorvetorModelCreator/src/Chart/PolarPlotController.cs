@@ -1,0 +1,64 @@
+namespace Norvetor.ModelCreator.Chart {
+	using Core.DependencyInjection;
+	using System;
+	using System.Linq;
+	using System.Windows;
+	using Core.Points;
+	using OxyPlot.Axes;
+	using OxyPlot;
+
+	internal sealed class PolarPlotController : PlotController {
+		private readonly IModelPointManager pointManager;
+		private readonly PolarPlotModel plotModel;
+
+		public PolarPlotController(IModelPointManager pointManager) {
+			BindLeftMouseClick();
+			BindRightMouseClick();
+			this.pointManager = pointManager;
+			plotModel = IoC.Get<PolarPlotModel>();
+		}
+
+		//Properties
+		public PolarPlotModel PlotModel => plotModel;
+
+		void AddOrToggleModelPoint(OxyMouseDownEventArgs args) {
+			var clickLocation = GetClickLocation(args);
+			if(args.HitTestResult != null) {
+				bool flag = args.HitTestResult.Element.ToString()
+					.Equals(typeof(PolarPlotSeries).FullName, StringComparison.OrdinalIgnoreCase);
+
+				if(flag) ToggleIsBasePoint((ModelPoint)args.HitTestResult.Item);
+			} else {
+				pointManager.AddNewPoint(clickLocation);
+			}
+		}
+		void BindLeftMouseClick() => this.BindMouseDown(OxyMouseButton.Left, new DelegatePlotCommand<OxyMouseDownEventArgs>(
+			(view, controller, args) => LeftMouseClick(args)));
+		void BindRightMouseClick() => this.BindMouseDown(OxyMouseButton.Right, new DelegatePlotCommand<OxyMouseDownEventArgs>(
+			(view, controller, args) => RightMouseClick(args)));
+		System.Windows.Point GetClickLocation(OxyMouseDownEventArgs args) {
+			//Assign polarAxes
+			var polarMagnitudeAxis = (MagnitudeAxis)PlotModel.Axes.Where(a => a.Maximum.Equals(90d)).First();
+			var polarAngleAxis = (AngleAxis)PlotModel.Axes.Where(a => a.Maximum.Equals(360d)).First();
+
+			//Transform positions
+			polarMagnitudeAxis.InverseTransform(args.Position.X, 180d - args.Position.Y, polarAngleAxis);
+			polarMagnitudeAxis.InverseTransform(args.Position.Y, args.Position.X, polarAngleAxis);
+
+			var iFactor = OxyPlot.Axes.Axis.InverseTransform(args.Position,
+				PlotModel.Axes.Where(a => a.Maximum.Equals(90d)).First(),
+				PlotModel.Axes.Where(a => a.Maximum.Equals(360d)).First());
+
+			var clickLocation = new System.Windows.Point(iFactor.X, iFactor.Y);
+
+			return clickLocation;
+		}
+		void LeftMouseClick(OxyMouseDownEventArgs args) => AddOrToggleModelPoint(args);
+		void RemoveModelPoint(ModelPoint point) => pointManager.RemovePoint(point);
+		void RightMouseClick(OxyMouseDownEventArgs args) {
+			if(args.HitTestResult != null)
+				RemoveModelPoint((ModelPoint)args.HitTestResult.Item);
+		}
+		void ToggleIsBasePoint(ModelPoint point) => pointManager.TogglePointType(point);
+	}
+}

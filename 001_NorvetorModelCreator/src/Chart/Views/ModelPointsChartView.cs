@@ -1,0 +1,20 @@
+using System.Windows.Controls;
+using Norvetor.ModelCreator.Chart.ViewModels;
+
+// ReSharper disable once CheckNamespace
+namespace Norvetor.ModelCreator.Chart.Views
+{
+	/// <summary>
+	/// Interaction logic for ModelPointsChartView.xaml.
+	/// </summary>
+	internal partial class ModelPointsChartView
+	{
+		/// <summary>
+		/// Инициализирует новый экземпляр <see cref="ModelPointsChartView"/>.
+		/// </summary>
+		public ModelPointsChartView()
+		{
+			InitializeComponent();
+		}
+	}
+}

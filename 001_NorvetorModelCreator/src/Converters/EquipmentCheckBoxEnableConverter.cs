@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Data;
+using System.Globalization;
+using System.Diagnostics.CodeAnalysis;
+
+namespace Norvetor.ModelCreator.Converters
+{
+    internal sealed class EquipmentCheckBoxEnableConverter : IMultiValueConverter
+    {
+        public static readonly EquipmentCheckBoxEnableConverter Instance = new();
+
+        private EquipmentCheckBoxEnableConverter()
+        {
+        }
+
+        public object Convert(object[]? values,
+                              Type targetType,
+                              object? parameter,
+                              CultureInfo? culture)
+        {
+            return IsEquipmentTypeSelected((string)values[0]) && ((bool)values[1] == false);
+        }
+
+        private bool IsEquipmentTypeSelected(string value)
+        {
+            return !string.IsNullOrEmpty(value) && !"None".Equals(value, StringComparison.OrdinalIgnoreCase);
+        }
+
+        public object[]? ConvertBack(object? value, Type[]? targetTypes, object? parameter, CultureInfo? culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

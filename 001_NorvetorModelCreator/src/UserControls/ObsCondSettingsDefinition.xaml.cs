@@ -1,0 +1,10 @@
+namespace Norvetor.ModelCreator.UserControls
+{
+    public partial class ObsCondSettingsDefinition : System.Windows.Controls.UserControl
+    {
+        public ObsCondSettingsDefinition()
+        {
+            InitializeComponent();
+        }
+    }
+}

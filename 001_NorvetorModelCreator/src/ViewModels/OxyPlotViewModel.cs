@@ -1,0 +1,52 @@
+using Norvetor.ModelCreator.Chart;
+using Norvetor.ModelCreator.Core.DependencyInjection;
+using Norvetor.ModelCreator.Core.Eventing;
+using Norvetor.ModelCreator.Core.EquipmentProfiles;
+using Norvetor.ModelCreator.Core.Utilities;
+using OxyPlot;
+using System;
+
+namespace Norvetor.ModelCreator.ViewModels
+{
+	internal sealed class OxyPlotViewModel
+	{
+		public NotifyingProperty<string> ActiveProfileMaskName { get; private set; }
+		public NotifyingProperty<string> ActiveProfileModelName { get; private set; }
+		private IProfileManager profileManager;
+		public PlotController PlotController { get; }
+		public PlotModel PlotModel { get; }
+
+		public OxyPlotViewModel(IProfileManager profileManager, OxyPlotController plotController)
+		{
+			ActiveProfileMaskName = new NotifyingProperty<string> { Value = string.Empty };
+			ActiveProfileModelName = new NotifyingProperty<string> { Value = string.Empty };
+			this.profileManager = profileManager;
+			PlotController = plotController;
+			PlotModel = plotController.PlotModel;
+			SubscribeToEvents();
+		}
+
+		private void ProfileEventHandler(ProfileEvent e)
+		{
+			const StringComparison compareArgs = StringComparison.OrdinalIgnoreCase;
+			const string SET_ACTIVE_PROFILE = ProfileEvents.SET_ACTIVE_PROFILE;
+			string eventName = e.Message;
+
+			if (SET_ACTIVE_PROFILE.Equals(eventName, compareArgs))
+			{
+				SetMaskAndModelNames();
+			}
+		}
+
+		private void SetMaskAndModelNames()
+		{
+			ActiveProfileModelName.Value = profileManager.ActiveProfile?.ModelPointFile.GetPointFileName();
+			ActiveProfileMaskName.Value = profileManager.ActiveProfile?.MaskPointFile.GetPointFileName();
+		}
+
+		private void SubscribeToEvents()
+		{
+			IoC.Get<IEventRegistry>().RegisterEventConsumer<ProfileEvent>(ProfileEventHandler);
+		}
+	}
+}
