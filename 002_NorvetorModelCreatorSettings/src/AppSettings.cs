@@ -365,6 +365,30 @@ namespace Norvetor.ModelCreator.Settings
 			set => Props.showPointNumber = value;
 		}
 
+		public static string SGPServerAddress
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get => (string)Props.sgpServerAddress;
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set => Props.sgpServerAddress = value;
+		}
+
+		public static string NINAServerAddress
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get => (string)Props.ninaServerAddress;
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set => Props.ninaServerAddress = value;
+		}
+
+		public static string UpdateServer
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get => (string)Props.updateServer;
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set => Props.updateServer = value;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void SaveSettings()
 		{
@@ -406,8 +430,6 @@ namespace Norvetor.ModelCreator.Settings
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AppSettings()
 		{
-			Bootstrap.StartupHelper.Initialize();
-			Sgh(this);
 		}
 
 		private static Norvetor.ModelCreator.Settings.Properties.Settings Props => Norvetor.ModelCreator.Settings.Properties.Settings.Default;

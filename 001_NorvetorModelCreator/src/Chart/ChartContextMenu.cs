@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using Norvetor.ModelCreator.ContextMenuItem;
 using Norvetor.ModelCreator.Core.DependencyInjection;
 
 namespace Norvetor.ModelCreator.Chart

@@ -1,4 +1,5 @@
 using System.Windows;
+using Norvetor.ModelCreator.Core.Points;
 
 namespace Norvetor.ModelCreator.Chart
 {
@@ -7,6 +8,11 @@ namespace Norvetor.ModelCreator.Chart
     /// </summary>
     internal sealed class ClearMaskPointsContextMenu : AbstractMenuItem
     {
+        public ClearMaskPointsContextMenu(IMaskPointManager maskPointManager)
+            : base(ChartResources.ClearMaskPoints, maskPointManager)
+        {
+        }
+
         protected override void Execute(object sender, RoutedEventArgs e)
         {
             maskPointManager.ClearPoints();

@@ -1,4 +1,5 @@
 using System.Windows;
+using Norvetor.ModelCreator.Core.Points;
 
 namespace Norvetor.ModelCreator.Chart
 {
@@ -7,6 +8,11 @@ namespace Norvetor.ModelCreator.Chart
     /// </summary>
     internal sealed class ClearModelPointsContextMenu : AbstractMenuItem
     {
+        public ClearModelPointsContextMenu(IModelPointManager modelPointManager)
+            : base(ChartResources.ClearModelPoints, modelPointManager)
+        {
+        }
+
         protected override void Execute(object sender, RoutedEventArgs e)
         {
             modelPointManager.ClearPoints();

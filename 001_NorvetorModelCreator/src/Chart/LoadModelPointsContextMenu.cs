@@ -1,4 +1,5 @@
 using System.Windows;
+using Norvetor.ModelCreator.Core.Points;
 
 namespace Norvetor.ModelCreator.Chart
 {
@@ -7,6 +8,11 @@ namespace Norvetor.ModelCreator.Chart
     /// </summary>
     internal sealed class LoadModelPointsContextMenu : AbstractMenuItem
     {
+        public LoadModelPointsContextMenu(IModelPointManager modelPointManager)
+            : base(ChartResources.LoadModelPoints, modelPointManager)
+        {
+        }
+
         protected override void Execute(object sender, RoutedEventArgs e)
         {
             modelPointManager.LoadPoints();

@@ -114,13 +114,13 @@ namespace Norvetor.ModelCreator.Chart
         {
             HitTestResult hitResult = ((OxyMouseDownEventArgs) args).HitTestResult;
             return hitResult != null &&
-                   hitResult.Element.ToString().Equals(typeof(OxyPlotPointScatterSeries).FullName,
+                   hitResult.Element.ToString().Equals(typeof(OxyPlotMaskAreaSeries).FullName,
                                                        StringComparison.OrdinalIgnoreCase);
         }
 
         private static bool IsHittingMaskSeries(object hitResult)
         {
-            return hitResult != null && ((HitTestResult) hitResult).Element.ToString().Equals(typeof(OxyPlotPointScatterSeries).FullName,
+            return hitResult != null && ((HitTestResult) hitResult).Element.ToString().Equals(typeof(OxyPlotMaskAreaSeries).FullName,
                                                                                                StringComparison.OrdinalIgnoreCase);
         }
 

@@ -7,15 +7,12 @@ namespace Norvetor.ModelCreator.Chart
 {
     internal sealed class OxyPlotElAxis : AbstractOxyPlotAxis
     {
-        protected override void BuildAxis()
+        public OxyPlotElAxis()
         {
-            Axis = new RadialAxis()
-                   {
-                       Maximum = 90,
-                       Position = AxisPosition.Left,
-                       MajorStep = 10,
-                       TickStyle = TickStyle.Inside
-                   };
+            Maximum = 90;
+            Position = AxisPosition.Left;
+            MajorStep = 10;
+            TickStyle = TickStyle.Inside;
         }
     }
 }

@@ -66,7 +66,7 @@ internal sealed class OxyPlotModel : PlotModel
     }
     private void InitChart()
     {
-        this.PlotAreaBorderColor = OxyColor.Parse("");
+        this.PlotAreaBorderColor = OxyColor.Parse("#DDDDDD");
         this.InitLegends();
         this.InitAxes();
         this.InitSeries();
@@ -74,7 +74,7 @@ internal sealed class OxyPlotModel : PlotModel
     }
     private void InitLegends()
     {
-        this.LegendTextColor = OxyColor.Parse("");
+        this.LegendTextColor = OxyColor.Parse("#DDDDDD");
         this.LegendPosition = LegendPosition.BottomRight;
         this.LegendPlacement = LegendPlacement.Outside;
         this.LegendItemAlignment = HorizontalAlignment.Center;
@@ -107,7 +107,7 @@ internal sealed class OxyPlotModel : PlotModel
     }
     private void EquipmentConnectedDisconnectedHandler(EquipmentConnectedDisconnectedEvent e)
     {
-        if ("".Equals(e.Message, StringComparison.OrdinalIgnoreCase))
+        if (MessageConstants.Mount.Equals(e.Message, StringComparison.OrdinalIgnoreCase))
         {
             ((ScatterSeries<ScatterPoint>)this.MountPositionSeries).Points.Clear();
             this.InvalidatePlot(true);
@@ -115,7 +115,7 @@ internal sealed class OxyPlotModel : PlotModel
     }
     private void MountPositionEventHandler(MountPositionEvent e)
     {
-        if ("".Equals(e.Message, StringComparison.OrdinalIgnoreCase))
+        if (MessageConstants.Location.Equals(e.Message, StringComparison.OrdinalIgnoreCase))
         {
             ((ScatterSeries<ScatterPoint>)this.MountPositionSeries).Points.Clear();
             ((ScatterSeries<ScatterPoint>)this.MountPositionSeries).Points.Add(new ScatterPoint(e.Az, e.El));

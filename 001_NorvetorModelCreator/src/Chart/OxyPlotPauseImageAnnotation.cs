@@ -47,7 +47,7 @@ namespace Norvetor.ModelCreator.Chart
         {
             var bitmap = new Bitmap(Resources.PauseSign);
             System.IO.Stream stream = new MemoryStream();
-            bitmap.Save(stream, ImageFormat.Png);
+            bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
             stream.Position = 0;
             return new OxyImage(stream);
         }

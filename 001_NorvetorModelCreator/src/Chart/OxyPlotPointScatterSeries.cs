@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Norvetor.ModelCreator.Core.Points;
 using OxyPlot;
 using OxyPlot.Series;
 

@@ -25,7 +25,7 @@ namespace Norvetor.ModelCreator.Chart {
 			var clickLocation = GetClickLocation(args);
 			if(args.HitTestResult != null) {
 				bool flag = args.HitTestResult.Element.ToString()
-					.Equals(typeof(PolarPlotSeries).FullName, StringComparison.OrdinalIgnoreCase);
+					.Equals(typeof(OxyPlotPointScatterSeries).FullName, StringComparison.OrdinalIgnoreCase);
 
 				if(flag) ToggleIsBasePoint((ModelPoint)args.HitTestResult.Item);
 			} else {

@@ -151,25 +151,25 @@ internal sealed class PolarPlotModel : PlotModel
 
     private void CustomizeBasePoints()
     {
-        ((ScatterSeries)Series[(int)OxyPlotPointSeries.BasePointNext]).MarkerStroke =
+        ((ScatterSeries)Series[(int)OxyPlotPointSeries.BasePointsNext]).MarkerStroke =
             OxyColor.Parse(AppSettings.BasePointNextColor);
-        ((ScatterSeries)Series[(int)OxyPlotPointSeries.BasePointSolveFailed]).MarkerStroke =
+        ((ScatterSeries)Series[(int)OxyPlotPointSeries.BasePointsSolveFailed]).MarkerStroke =
             OxyColor.Parse(AppSettings.BasePointSolveFailedColor);
-        ((ScatterSeries)Series[(int)OxyPlotPointSeries.BasePointSolveSuccessful]).MarkerStroke =
+        ((ScatterSeries)Series[(int)OxyPlotPointSeries.BasePointsSolveSuccessful]).MarkerStroke =
             OxyColor.Parse(AppSettings.BasePointSolveSuccessfulColor);
-        ((ScatterSeries)Series[(int)OxyPlotPointSeries.BasePoint]).MarkerFill =
+        ((ScatterSeries)Series[(int)OxyPlotPointSeries.BasePoints]).MarkerFill =
             OxyColor.Parse(AppSettings.BasePointColor);
     }
 
     private void CustomizeRefinementPoints()
     {
-        ((ScatterSeries)Series[(int)OxyPlotPointSeries.RefinementPoint]).MarkerFill =
+        ((ScatterSeries)Series[(int)OxyPlotPointSeries.RefinementPoints]).MarkerFill =
             OxyColor.Parse(AppSettings.RefinementPointColor);
-        ((ScatterSeries)Series[(int)OxyPlotPointSeries.RefinementPointNext]).MarkerStroke =
+        ((ScatterSeries)Series[(int)OxyPlotPointSeries.RefinementPointsNext]).MarkerStroke =
             OxyColor.Parse(AppSettings.RefinementPointNextColor);
-        ((ScatterSeries)Series[(int)OxyPlotPointSeries.RefinementPointSolveFailed]).MarkerStroke =
+        ((ScatterSeries)Series[(int)OxyPlotPointSeries.RefinementPointsSolveFailed]).MarkerStroke =
             OxyColor.Parse(AppSettings.RefinementPointSolveFailedColor);
-        ((ScatterSeries)Series[(int)OxyPlotPointSeries.RefinementPointSolveSuccessful]).MarkerStroke =
+        ((ScatterSeries)Series[(int)OxyPlotPointSeries.RefinementPointsSolveSuccessful]).MarkerStroke =
             OxyColor.Parse(AppSettings.RefinementPointSolveSuccessfulColor);
     }
 }

@@ -23,4 +23,19 @@ internal sealed class SeriesDetailsAttribute : Attribute
         MarkerStrokeThickness = markerStrokeThickness;
         SeriesName = seriesName;
     }
+
+    public SeriesDetailsAttribute(string markerColor, string markerStrokeColor, int markerStrokeThickness,
+        string seriesName, MarkerType markerType)
+        : this(markerColor, markerStrokeColor, markerStrokeThickness, seriesName)
+    {
+        MarkerType = markerType;
+    }
+
+    public SeriesDetailsAttribute(string markerColor, string markerStrokeColor, int markerStrokeThickness,
+        string seriesName, ModelPointType pointType, ModelPointState pointState)
+        : this(markerColor, markerStrokeColor, markerStrokeThickness, seriesName, MarkerType.Circle)
+    {
+        PointType = pointType;
+        PointState = pointState;
+    }
 }

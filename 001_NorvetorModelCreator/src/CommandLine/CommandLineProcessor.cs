@@ -148,7 +148,7 @@ namespace Norvetor.ModelCreator.CommandLine
 
             var models = options.Split(',').ToList();
 
-            foreach (var option in Enum.GetValues(typeof(ModellingOptions)))
+            foreach (var option in Enum.GetValues(typeof(CommandLineModellingOptions)))
             {
                 string value = EnumUtil.GetDescriptionFromEnum((Enum)option);
 
@@ -285,14 +285,14 @@ namespace Norvetor.ModelCreator.CommandLine
 
         private void ModelRunEventHandler(ModelRunEvent e)
         {
-            if ("ModellingCompleted".Equals(e.Message, StringComparison.OrdinalIgnoreCase))
+            if (EventMessages.Completed.Equals(e.Message, StringComparison.OrdinalIgnoreCase))
             {
                 this.logger.LogNotice("Modelling run completed", LogCategory.General);
                 this.Shutdown();
                 return;
             }
 
-            if ("ModellingAborted".Equals(e.Message, StringComparison.OrdinalIgnoreCase))
+            if (EventMessages.Failed.Equals(e.Message, StringComparison.OrdinalIgnoreCase))
             {
                 this.logger.LogNotice("Modelling run aborted", LogCategory.General);
                 this.Shutdown();

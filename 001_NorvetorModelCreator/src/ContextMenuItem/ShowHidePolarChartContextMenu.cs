@@ -1,10 +1,16 @@
 using System.Windows;
+using Norvetor.ModelCreator.Chart;
 using Norvetor.ModelCreator.Windows;
 
 namespace Norvetor.ModelCreator.ContextMenuItem;
 
 internal sealed class ShowHidePolarChartContextMenu : AbstractMenuItem
 {
+    public ShowHidePolarChartContextMenu()
+        : base(ChartResources.ShowHidePolarChart)
+    {
+    }
+
     private PolarChartWindow? polarChart;
 
     protected override void Execute(object sender, RoutedEventArgs e)

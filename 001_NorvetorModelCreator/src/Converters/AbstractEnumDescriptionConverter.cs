@@ -16,13 +16,14 @@ namespace Norvetor.ModelCreator.Converters
         private Type enumType;
 
         /// <summary>
-        ///     Creates a new instance of this type of converter
+        ///     Creates a new instance of this type of converter for the enum type its subclass declares
         /// </summary>
-        /// <param name="enumType"></param>
-        protected AbstractEnumDescriptionConverter(Type enumType)
+        protected AbstractEnumDescriptionConverter()
         {
-            this.enumType = enumType;
+            this.enumType = GetEnumType();
         }
+
+        protected abstract Type GetEnumType();
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {

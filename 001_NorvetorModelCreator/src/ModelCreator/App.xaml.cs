@@ -80,6 +80,7 @@ namespace ModelCreator
         private bool ArePrerequisitesMissing()
         {
             var prerequisiteChecker = new PrerequisiteChecker();
+            prerequisiteChecker.CheckPrerequisites();
             return prerequisiteChecker.HadErrors;
         }
 

@@ -1,4 +1,5 @@
 using Microsoft.Win32;
+using Norvetor.ModelCreator.Properties;
 using System;
 using System.Windows;
 

@@ -140,7 +140,7 @@ namespace Norvetor.ModelCreator.ViewModels
         /// <param name="e"></param>
         private void CommandLineHandler(CommandLineOptionsEvent e)
         {
-            if (!"start".Equals(e.Message, StringComparison.OrdinalIgnoreCase))
+            if (!"StartModelRun".Equals(e.Message, StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
@@ -154,13 +154,13 @@ namespace Norvetor.ModelCreator.ViewModels
         /// <param name="e"></param>
         private void EquipmentConnectDisconnectHandler(EquipmentConnectedDisconnectedEvent e)
         {
-            if ("connected".Equals(e.Message, StringComparison.OrdinalIgnoreCase))
+            if (EventMessages.MountConnected.Equals(e.Message, StringComparison.OrdinalIgnoreCase))
             {
                 Is10MicronMountConnected.Value = mount.Is10MicronMountConnected();
                 return;
             }
 
-            if ("disconnected".Equals(e.Message, StringComparison.OrdinalIgnoreCase))
+            if (EventMessages.MountDisconnected.Equals(e.Message, StringComparison.OrdinalIgnoreCase))
             {
                 Is10MicronMountConnected.Value = false;
             }

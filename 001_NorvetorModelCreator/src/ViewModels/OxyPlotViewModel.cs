@@ -3,6 +3,8 @@ using Norvetor.ModelCreator.Core.DependencyInjection;
 using Norvetor.ModelCreator.Core.Eventing;
 using Norvetor.ModelCreator.Core.EquipmentProfiles;
 using Norvetor.ModelCreator.Core.Utilities;
+using Norvetor.ModelCreator.Properties;
+using Norvetor.ModelCreator.Settings;
 using OxyPlot;
 using System;
 
@@ -15,6 +17,7 @@ namespace Norvetor.ModelCreator.ViewModels
 		private IProfileManager profileManager;
 		public PlotController PlotController { get; }
 		public PlotModel PlotModel { get; }
+		public NotifyingProperty<bool> ShowPointNumbers { get; } = new NotifyingProperty<bool> { Value = AppSettings.ShowPointNumber };
 
 		public OxyPlotViewModel(IProfileManager profileManager, OxyPlotController plotController)
 		{
@@ -24,6 +27,14 @@ namespace Norvetor.ModelCreator.ViewModels
 			PlotController = plotController;
 			PlotModel = plotController.PlotModel;
 			SubscribeToEvents();
+			ShowPointNumbers.PropertyChanged += (s, e) => SendShowPointNumbers();
+			SendShowPointNumbers();
+		}
+
+		private void SendShowPointNumbers()
+		{
+			AppSettings.ShowPointNumber = ShowPointNumbers.Value;
+			IoC.Get<IEventRegistry>().CreateEvent(new ChartEvent(ShowPointNumbers.Value ? Strings.ShowLables : Strings.HideLabels));
 		}
 
 		private void ProfileEventHandler(ProfileEvent e)

@@ -62,13 +62,13 @@ namespace Norvetor.ModelCreator.Windows
         
         private void ResetBasePoints()
         {
-            AppSettings.BasePointColor = "<base point color>";
+            AppSettings.BasePointColor = ApplicationDefaults.DefaultBasePointColor;
             this.BasePointColor.SelectedColor = GetMediaColorFromString(AppSettings.BasePointColor);
-            AppSettings.BasePointNextColor = "<next point color>";
+            AppSettings.BasePointNextColor = ApplicationDefaults.DefaultNextPointColor;
             this.BasePointNextColor.SelectedColor = GetMediaColorFromString(AppSettings.BasePointNextColor);
-            AppSettings.BasePointSolveFailedColor = "<solve failed color>";
+            AppSettings.BasePointSolveFailedColor = ApplicationDefaults.DefaultSolveFailedColor;
             this.BasePointFailedColor.SelectedColor = GetMediaColorFromString(AppSettings.BasePointSolveFailedColor);
-            AppSettings.BasePointSolveSuccessfulColor = "<solve successful color>";
+            AppSettings.BasePointSolveSuccessfulColor = ApplicationDefaults.DefaultSolveSuccessfulColor;
             this.BasePointSuccessfulColor.SelectedColor = GetMediaColorFromString(AppSettings.BasePointSolveSuccessfulColor);
         }
 
@@ -92,13 +92,13 @@ namespace Norvetor.ModelCreator.Windows
 
         private void ResetRefinementPoints()
         {
-            AppSettings.RefinementPointColor = "<refinement point color>";
+            AppSettings.RefinementPointColor = ApplicationDefaults.DefaultRefinementPointColor;
             this.RefinementPointColor.SelectedColor = GetMediaColorFromString(AppSettings.RefinementPointColor);
-            AppSettings.RefinementPointNextColor = "<next point color>";
+            AppSettings.RefinementPointNextColor = ApplicationDefaults.DefaultNextPointColor;
             this.RefinementPointNextColor.SelectedColor = GetMediaColorFromString(AppSettings.RefinementPointNextColor);
-            AppSettings.RefinementPointSolveFailedColor = "<solve failed color>";
+            AppSettings.RefinementPointSolveFailedColor = ApplicationDefaults.DefaultSolveFailedColor;
             this.RefinementPointFailedColor.SelectedColor = GetMediaColorFromString(AppSettings.RefinementPointSolveFailedColor);
-            AppSettings.RefinementPointSolveSuccessfulColor = "<solve successful color>";
+            AppSettings.RefinementPointSolveSuccessfulColor = ApplicationDefaults.DefaultSolveSuccessfulColor;
             this.RefinementPointSuccessfulColor.SelectedColor = GetMediaColorFromString(AppSettings.RefinementPointSolveSuccessfulColor);
         }
 

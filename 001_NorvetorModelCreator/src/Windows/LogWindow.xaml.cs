@@ -42,7 +42,7 @@ namespace Norvetor.ModelCreator.Windows
 
         private void HideWindow()
         {
-            IoC.Get<IEventRegistry>().CreateEvent(new LogEvent("LogWindowClose"));
+            IoC.Get<IEventRegistry>().CreateEvent(new LogEvent("Closing log window."));
         }
 
         private void lbLog_Loaded(object sender, RoutedEventArgs e)

@@ -103,7 +103,7 @@ namespace Norvetor.ModelCreator.Windows
 
         private void ProfileEventHandler(ProfileEvent e)
         {
-            if (e.Message.Equals("Changed mount", StringComparison.OrdinalIgnoreCase))
+            if (e.Message.Equals(ProfileEvents.SET_ACTIVE_PROFILE, StringComparison.OrdinalIgnoreCase))
             {
                 AppSettings.LastProfileSelection = e.ActiveProfile.ProfileName;
             }

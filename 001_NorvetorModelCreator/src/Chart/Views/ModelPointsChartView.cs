@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Norvetor.ModelCreator.Chart.ViewModels;
 
 // ReSharper disable once CheckNamespace
 namespace Norvetor.ModelCreator.Chart.Views

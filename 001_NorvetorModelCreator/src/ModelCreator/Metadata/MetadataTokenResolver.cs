@@ -21,7 +21,6 @@ namespace ModelCreator.Metadata
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public MetadataTokenResolver()
 		{
-			g12(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -12,7 +12,6 @@ namespace ModelCreator.Runtime
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ModuleInitializer()
 		{
-			w1W(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

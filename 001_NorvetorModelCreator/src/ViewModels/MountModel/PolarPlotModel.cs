@@ -43,7 +43,7 @@ internal sealed class PolarPlotModel : AbstractPlotModel {
     private AngleAxis GetAngleAxis() {
         return new AngleAxis {
             MajorGridlineStyle = LineStyle.Dot, 
-            MinorGridlineStyle = LineStyle.Hidden,
+            MinorGridlineStyle = LineStyle.None,
             MajorStep = 30,
             MinorStep = 30,
             MajorGridlineColor = LineColor,
@@ -59,7 +59,7 @@ internal sealed class PolarPlotModel : AbstractPlotModel {
     private MagnitudeAxis GetMagnitudeAxis() {
         return new MagnitudeAxis {
             MajorGridlineStyle = LineStyle.Solid, 
-            MinorGridlineStyle = LineStyle.Hidden,
+            MinorGridlineStyle = LineStyle.None,
             MajorGridlineColor = LineColor,
             MajorStep = 30,
             TextColor = LineColor,

@@ -1,0 +1,77 @@
+using Norvetor.ModelCreator.Core.PinPointCatalogHelper;
+using Norvetor.ModelCreator.Core.PlateSolveParameterHelper;
+using Norvetor.ModelCreator.Core.SupportedSoftware;
+
+namespace Norvetor.ModelCreator.Core.EquipmentProfiles
+{
+    public interface IProfile
+    {
+        string ProfileName { get; set; }
+
+        string MountId { get; set; }
+
+        CameraSoftwareSupported CameraType { get; set; }
+
+        string AscomCameraModel { get; set; }
+
+        string SGPCameraModel { get; set; }
+
+        string NINACameraModel { get; set; }
+
+        double ExposureTime { get; set; }
+
+        string DomeId { get; set; }
+
+        string ObsCondId { get; set; }
+
+        PlateSolverEnum PlateSolver { get; set; }
+
+        PinPointCatalogEnum PinPointCatalog { get; set; }
+
+        PlateSolve2RegionsEnum PlateSolve2Regions { get; set; }
+
+        string ModelPointFile { get; set; }
+
+        string MaskPointFile { get; set; }
+
+        IProfile Clone();
+    }
+
+    /// <summary>
+    ///     A named set of equipment and solver choices.
+    /// </summary>
+    public sealed class Profile : IProfile
+    {
+        public string ProfileName { get; set; }
+
+        public string MountId { get; set; }
+
+        public CameraSoftwareSupported CameraType { get; set; }
+
+        public string AscomCameraModel { get; set; }
+
+        public string SGPCameraModel { get; set; }
+
+        public string NINACameraModel { get; set; }
+
+        public double ExposureTime { get; set; } = 5;
+
+        public string DomeId { get; set; }
+
+        public string ObsCondId { get; set; }
+
+        public PlateSolverEnum PlateSolver { get; set; }
+
+        public PinPointCatalogEnum PinPointCatalog { get; set; }
+
+        public PlateSolve2RegionsEnum PlateSolve2Regions { get; set; }
+
+        public string ModelPointFile { get; set; }
+
+        public string MaskPointFile { get; set; }
+
+        public IProfile Clone() => (IProfile)MemberwiseClone();
+
+        public override string ToString() => ProfileName;
+    }
+}

@@ -1,0 +1,149 @@
+// Stand-in for the ASCOM Platform's driver access classes (not served here). Each device is a plain
+// stand-in that does what it is told and reports it back; a driver id that the profile store does
+// not know fails to connect, as a missing driver does.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using ASCOM.Utilities;
+
+namespace ASCOM
+{
+    public class DriverException(string message) : Exception(message);
+}
+
+namespace ASCOM.DriverAccess
+{
+    public abstract class AscomDriver(string driverId) : IDisposable
+    {
+        private bool connected;
+
+        public bool Connected
+        {
+            get => connected;
+            set
+            {
+                if (value && !Profile.Drivers.ContainsKey(driverId ?? string.Empty))
+                {
+                    throw new DriverException($"The driver {driverId} is not installed");
+                }
+
+                connected = value;
+            }
+        }
+
+        public string Description => Profile.Drivers.TryGetValue(driverId ?? string.Empty, out var d) ? d.Name : driverId;
+
+        public void Dispose() => connected = false;
+    }
+
+    /// <summary>
+    ///     A mount that slews where it is told and keeps the alignment model it is given.
+    /// </summary>
+    public class Telescope(string driverId) : AscomDriver(driverId)
+    {
+        private static readonly Dictionary<string, List<double[]>> SavedModels = new();
+        private readonly List<double[]> alignment = new();
+        private List<double[]> pending;
+
+        public double Azimuth { get; private set; } = 180;
+
+        public double Altitude { get; private set; } = 45;
+
+        public void SlewToAltAz(double azimuth, double altitude)
+        {
+            Azimuth = azimuth;
+            Altitude = altitude;
+        }
+
+        /// <summary>
+        ///     The mount's command protocol for its alignment model: :newalig#, :newalptAZ,ALT,SOLVEDAZ,SOLVEDALT#,
+        ///     :endalig#, :delalig#, :getalst#, :getaliN#, :modelsv0NAME# and :GVP# (the product name).
+        /// </summary>
+        public string CommandString(string command, bool raw)
+        {
+            var body = command.Trim(':', '#');
+            if (body == "GVP") return Description + "#";
+            if (body == "newalig") { pending = new List<double[]>(); return "V#"; }
+            if (body == "delalig") { alignment.Clear(); return "1#"; }
+            if (body == "getalst") return alignment.Count + "#";
+            if (body == "endalig")
+            {
+                alignment.Clear();
+                alignment.AddRange(pending ?? new List<double[]>());
+                return "V#";
+            }
+
+            if (body.StartsWith("newalpt"))
+            {
+                pending.Add(body[7..].Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray());
+                return pending.Count + "#";
+            }
+
+            if (body.StartsWith("getali"))
+            {
+                var p = alignment[int.Parse(body[6..]) - 1];
+                var dAz = (p[2] - p[0]) * Math.Cos(p[1] * Math.PI / 180) * 3600;
+                var dAlt = (p[3] - p[1]) * 3600;
+                var angle = (Math.Atan2(dAz, dAlt) * 180 / Math.PI + 360) % 360;
+                return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2:0.0},{3:0.0}#", p[0], p[1], Math.Sqrt(dAz * dAz + dAlt * dAlt), angle);
+            }
+
+            if (body.StartsWith("modelsv0"))
+            {
+                SavedModels[body[8..]] = new List<double[]>(alignment);
+                return "1#";
+            }
+
+            throw new DriverException($"Unknown command {command}");
+        }
+
+        /// <summary>
+        ///     The names of the models saved in the mount.
+        /// </summary>
+        public static IReadOnlyCollection<string> SavedModelNames => SavedModels.Keys;
+    }
+
+    /// <summary>
+    ///     A camera whose exposures are ready at once: a star field as bright as the exposure is long, blank for a dark or zero-length one.
+    /// </summary>
+    public class Camera(string driverId) : AscomDriver(driverId)
+    {
+        public int CameraXSize => 64;
+
+        public int CameraYSize => 48;
+
+        public bool ImageReady { get; private set; }
+
+        public object ImageArray { get; private set; }
+
+        public void StartExposure(double duration, bool light)
+        {
+            var image = new int[CameraXSize, CameraYSize];
+            var random = new Random();
+            for (var star = 0; star < 20; star++)
+            {
+                image[random.Next(CameraXSize), random.Next(CameraYSize)] = light ? (int)(1000 * duration) : 0;
+            }
+
+            ImageArray = image;
+            ImageReady = true;
+        }
+    }
+
+    public class Dome(string driverId) : AscomDriver(driverId)
+    {
+        public double Azimuth { get; private set; }
+
+        public void SlewToAzimuth(double azimuth) => Azimuth = azimuth;
+    }
+
+    public class ObservingConditions(string driverId) : AscomDriver(driverId)
+    {
+        public double Temperature => 10;
+
+        public double Pressure => 1013;
+
+        public double Humidity => 60;
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Norvetor.ModelCreator.Core.DependencyInjection;
+using Norvetor.ModelCreator.Core.EquipmentProfiles;
+using Norvetor.ModelCreator.Core.Eventing;
+using Norvetor.ModelCreator.Core.SupportedSoftware;
+using Norvetor.ModelCreator.Core.Utilities;
+using Norvetor.ModelCreator.DependencyInjection;
+using Norvetor.ModelCreator.Utilities;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Norvetor.ModelCreator.Tests
+{
+    /// <summary>
+    ///     Starts the program as App.OnStartup does, minus the windows, in a fresh application-data folder.
+    /// </summary>
+    public abstract class ProgramTest
+    {
+        protected readonly List<object> Events = new();
+        protected readonly string Home = Directory.CreateTempSubdirectory("modelcreator").FullName;
+
+        protected ProgramTest()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Home);
+            Environment.SetEnvironmentVariable("ProgramFiles(x86)", Path.Combine(Home, "programs"));
+            IoC.Init(new Core.DependencyInjection.ModelCreatorCoreModule(), new ModelCreatorUIModule());
+            var registry = IoC.Get<IEventRegistry>();
+            foreach (var record in new Action<Action<object>>[]
+                     {
+                         a => registry.RegisterEventConsumer<ProfileEvent>(e => a(e)),
+                         a => registry.RegisterEventConsumer<EquipmentConnectedDisconnectedEvent>(e => a(e)),
+                         a => registry.RegisterEventConsumer<MountPositionEvent>(e => a(e)),
+                         a => registry.RegisterEventConsumer<DomePositionEvent>(e => a(e)),
+                         a => registry.RegisterEventConsumer<UpdaterEvent>(e => a(e))
+                     })
+            {
+                record(e => { lock (Events) Events.Add(e); });
+            }
+        }
+
+        protected void Start()
+        {
+            IoC.Get<IApplicationConfiguration>().Init();
+            IoC.Get<HouseKeeper>().DoHousekeeping();
+            IoC.Get<SoftwareRegistry>().FindSoftware();
+            IoC.Get<IProfileManager>().LoadProfiles();
+        }
+
+        protected static void SaveProfile(string name, string mountId = "ASCOM.Simulator.Telescope") =>
+            IoC.Get<IProfileManager>().SaveProfile(new Profile
+            {
+                ProfileName = name, MountId = mountId, AscomCameraModel = "ASCOM.Simulator.Camera", DomeId = "ASCOM.Simulator.Dome",
+                ObsCondId = "ASCOM.Simulator.ObservingConditions"
+            });
+    }
+}
