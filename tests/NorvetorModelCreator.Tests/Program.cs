@@ -49,6 +49,24 @@ namespace Norvetor.ModelCreator.Tests
             IoC.Get<IProfileManager>().LoadProfiles();
         }
 
+        /// <summary>
+        ///     Puts the stand-in of an outside program where the Windows program is installed.
+        /// </summary>
+        protected string InstallProgram(string location)
+        {
+            var bin = new DirectoryInfo(AppContext.BaseDirectory);
+            var source = Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "HostPrograms", "bin", bin.Parent.Name, "net10.0");
+            var target = Path.Combine(Home, "programs", location);
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            foreach (var file in Directory.GetFiles(source))
+            {
+                File.Copy(file, Path.Combine(Path.GetDirectoryName(target), Path.GetFileName(file)), true);
+            }
+
+            File.Copy(Path.Combine(source, "HostPrograms"), target, true);
+            return target;
+        }
+
         protected static void SaveProfile(string name, string mountId = "ASCOM.Simulator.Telescope") =>
             IoC.Get<IProfileManager>().SaveProfile(new Profile
             {
