@@ -34,7 +34,8 @@ namespace Norvetor.ModelCreator.Tests
                          a => registry.RegisterEventConsumer<EquipmentConnectedDisconnectedEvent>(e => a(e)),
                          a => registry.RegisterEventConsumer<MountPositionEvent>(e => a(e)),
                          a => registry.RegisterEventConsumer<DomePositionEvent>(e => a(e)),
-                         a => registry.RegisterEventConsumer<UpdaterEvent>(e => a(e))
+                         a => registry.RegisterEventConsumer<UpdaterEvent>(e => a(e)),
+                         a => registry.RegisterEventConsumer<ModelRunEvent>(e => a(e))
                      })
             {
                 record(e => { lock (Events) Events.Add(e); });
@@ -65,6 +66,17 @@ namespace Norvetor.ModelCreator.Tests
 
             File.Copy(Path.Combine(source, "HostPrograms"), target, true);
             return target;
+        }
+
+        protected static void WaitFor(Func<bool> condition)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(30))
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+
+            Assert.True(condition());
         }
 
         protected static void SaveProfile(string name, string mountId = "ASCOM.Simulator.Telescope") =>

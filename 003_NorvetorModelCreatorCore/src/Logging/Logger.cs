@@ -104,7 +104,7 @@ namespace Norvetor.ModelCreator.Core.Logging
             lock (entries)
             {
                 entries.Add(entry);
-                GetLogFile()?.Information("{Severity} {Category} {Message}", severity, category, message);
+                GetLogFile()?.Information("{Severity:l} {Category:l} {Message:l}", severity.ToString(), category.ToString(), message);
             }
 
             EntryLogged?.Invoke(entry);

@@ -1,0 +1,78 @@
+using System.Linq;
+using System.Threading;
+using Norvetor.ModelCreator.Core.DependencyInjection;
+using Norvetor.ModelCreator.Core.Equipment;
+using Norvetor.ModelCreator.Core.EquipmentProfiles;
+using Norvetor.ModelCreator.Core.Eventing;
+using Norvetor.ModelCreator.Core.Logging;
+using Norvetor.ModelCreator.Settings;
+using Norvetor.ModelCreator.ViewModels;
+using Xunit;
+
+namespace Norvetor.ModelCreator.Tests
+{
+    public sealed class EquipmentTests : ProgramTest
+    {
+        private MainWindowViewModel StartWithProfile(string mountId)
+        {
+            Start();
+            SaveProfile("Observatory", mountId);
+            var mainWindow = IoC.Get<MainWindowViewModel>();
+            IoC.Get<IProfileManager>().RestoreLastProfileSelection("Observatory");
+            return mainWindow;
+        }
+
+        private void SendCommandLineEvents(params string[] equipment)
+        {
+            foreach (var name in equipment)
+            {
+                IoC.Get<IEventRegistry>().CreateEvent(new CommandLineOptionsEvent(name));
+            }
+        }
+
+        [Fact]
+        public void TheCommandLineEventsConnectTheProfilesEquipment()
+        {
+            var mainWindow = StartWithProfile("ASCOM.Simulator.Telescope");
+
+            SendCommandLineEvents("CameraEquipment", "DomeEquipment", "MountEquipment", "ObsCondEquipment");
+            Thread.Sleep(200);
+
+            Assert.Equal(new[] { "CameraConnected", "DomeConnected", "MountConnected", "ObsCondConnected" },
+                Events.OfType<EquipmentConnectedDisconnectedEvent>().Select(e => e.Message));
+            Assert.Contains(Events.OfType<MountPositionEvent>(), e => e.Message == MessageConstants.Location && e.Az == 180 && e.El == 45);
+            Assert.Contains(Events.OfType<DomePositionEvent>(), e => e.Az > 0);
+            Assert.True(mainWindow.Is10MicronMountConnected.Value);
+            Assert.NotNull(IoC.Get<EquipmentController>().ObservingConditions);
+        }
+
+        [Fact]
+        public void AMountThatFailsToConnectSendsNoConnectedEvent()
+        {
+            StartWithProfile("ASCOM.Missing.Telescope");
+
+            SendCommandLineEvents("MountEquipment");
+
+            Assert.Empty(Events.OfType<EquipmentConnectedDisconnectedEvent>());
+            Assert.Contains(IoC.Get<ILogger>().LogEntries, e => e.Severity == LogSeverity.Error && e.Message.Contains("mount", System.StringComparison.OrdinalIgnoreCase));
+        }
+
+        [Fact]
+        public void TheDomeSlotFollowsTheGeometrySettings()
+        {
+            AppSettings.DoDomeGeometryCalculations = false;
+            Assert.Equal(123, DomeGeometry.GetDomeAzimuth(123, 40));
+
+            AppSettings.DoDomeGeometryCalculations = true;
+            AppSettings.DomeDiameter = 4;
+            AppSettings.NorthOffset = 0;
+            AppSettings.EastOffset = 1;
+            AppSettings.VerticalOffset = 0;
+            AppSettings.GemOffset = 0;
+
+            Assert.Equal(30, DomeGeometry.GetDomeAzimuth(0, 0), 6);
+            Assert.Equal(150, DomeGeometry.GetDomeAzimuth(180, 0), 6);
+            AppSettings.DoDomeGeometryCalculations = false;
+        }
+    }
+}
