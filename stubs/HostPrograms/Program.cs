@@ -1,10 +1,13 @@
-// Stand-in for the outside programs the model creator starts: the plate solvers (PlateSolve2, PinPoint,
-// All Sky and its index wizard) and the 10Micron virtual keypad and updater utilities. One program plays
-// each of them under that program's file name, placed where the real one is installed.
+// Stand-in for the outside programs the model creator works with: the plate solvers (PlateSolve2, PinPoint,
+// All Sky and its index wizard), the 10Micron virtual keypad and updater utilities, the imaging programs
+// SGP and N.I.N.A. (their camera web interface), and the update and data servers. One program plays each
+// of them under that program's file name, placed where the real one is installed; "HostPrograms serve
+// PREFIX FOLDER" serves a folder's files over HTTP on this machine, as the update and data servers do.
 using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
 
 var role = Path.GetFileNameWithoutExtension(Environment.ProcessPath);
 switch (role)
@@ -19,9 +22,55 @@ switch (role)
         File.WriteAllLines(Path.Combine(AppContext.BaseDirectory, "UpdaterQCI.report"),
             args.Where(File.Exists).Select(f => $"{Path.GetFileName(f)}: {File.ReadAllText(f).Trim()}"));
         break;
+    case "Sequence Generator":
+    case "NINA":
+        Serve(args[0], request => Camera(request));
+        break;
+    case "HostPrograms" when args.Length == 3 && args[0] == "serve":
+        Serve(args[1], request => File.ReadAllBytes(Path.Combine(args[2], request.Url.AbsolutePath.Split('/').Last())));
+        break;
     default:
         Console.WriteLine($"{role} {string.Join(" ", args)}");
         break;
+}
+
+// Answers each request with what the handler makes of it, or 404 when it fails, until the process ends.
+static void Serve(string prefix, Func<HttpListenerRequest, byte[]> handle)
+{
+    using var listener = new HttpListener { Prefixes = { prefix } };
+    listener.Start();
+    Console.WriteLine($"Serving {prefix}");
+    while (true)
+    {
+        var context = listener.GetContext();
+        try
+        {
+            context.Response.OutputStream.Write(handle(context.Request));
+        }
+        catch (Exception e) when (e is IOException or UnauthorizedAccessException or InvalidOperationException)
+        {
+            context.Response.StatusCode = 404;
+        }
+
+        context.Response.Close();
+    }
+}
+
+// The imaging program's camera: it lists its one camera, connects it and saves a star field where it is told.
+static byte[] Camera(HttpListenerRequest request)
+{
+    var action = request.Url.AbsolutePath.Split('/').Last();
+    if (action == "capture")
+    {
+        var exposure = double.Parse(request.QueryString["exposure"], CultureInfo.InvariantCulture);
+        var header = string.Concat(new[] { "SIMPLE  =                    T", "BITPIX  =                   32", "NAXIS   =                    2",
+            "NAXIS1  =                   32", "NAXIS2  =                   32", "END" }.Select(c => c.PadRight(80))).PadRight(2880);
+        var data = new byte[2880 * 2];
+        System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(data.AsSpan(Random.Shared.Next(32 * 32) * 4), (int)(1000 * exposure));
+        File.WriteAllBytes(request.QueryString["path"], System.Text.Encoding.ASCII.GetBytes(header).Concat(data).ToArray());
+    }
+
+    return System.Text.Encoding.UTF8.GetBytes(action == "list" ? "Camera stand-in\n" : "OK");
 }
 
 // Arguments: expected azimuth, elevation, regions, catalog, image path, wait. The field is solved from its

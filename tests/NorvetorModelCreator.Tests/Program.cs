@@ -50,13 +50,38 @@ namespace Norvetor.ModelCreator.Tests
             IoC.Get<IProfileManager>().LoadProfiles();
         }
 
+        private static string HostPrograms
+        {
+            get
+            {
+                var bin = new DirectoryInfo(AppContext.BaseDirectory);
+                return Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "HostPrograms", "bin", bin.Parent.Name, "net10.0");
+            }
+        }
+
+        /// <summary>
+        ///     Starts the stand-in server on this machine for the files of the folder; its address is returned.
+        /// </summary>
+        protected string StartServer(string folder, out System.Diagnostics.Process server)
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var prefix = $"http://127.0.0.1:{((System.Net.IPEndPoint)listener.LocalEndpoint).Port}/";
+            listener.Stop();
+            server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Path.Combine(HostPrograms, "HostPrograms"), $"serve {prefix} {folder}")
+            {
+                RedirectStandardOutput = true
+            });
+            server.StandardOutput.ReadLine();
+            return prefix;
+        }
+
         /// <summary>
         ///     Puts the stand-in of an outside program where the Windows program is installed.
         /// </summary>
         protected string InstallProgram(string location)
         {
-            var bin = new DirectoryInfo(AppContext.BaseDirectory);
-            var source = Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "HostPrograms", "bin", bin.Parent.Name, "net10.0");
+            var source = HostPrograms;
             var target = Path.Combine(Home, "programs", location);
             Directory.CreateDirectory(Path.GetDirectoryName(target));
             foreach (var file in Directory.GetFiles(source))

@@ -37,7 +37,7 @@ namespace Norvetor.ModelCreator.Core.ModelRun
     }
 
     /// <summary>
-    ///     Slews to each selected point, images and solves it, and gives the mount the solved positions as its model.
+    ///     Once its setup is valid, slews to each selected point, images and solves it, and gives the mount the solved positions as its model.
     /// </summary>
     public sealed class ModelRunner(
         IEventRegistry eventRegistry,
@@ -47,6 +47,7 @@ namespace Norvetor.ModelCreator.Core.ModelRun
         IProfileManager profileManager,
         ExternalPlateSolver solver,
         IApplicationConfiguration configuration,
+        IModelRunSetupVerifier setupVerifier,
         ILogger logger) : IModelRunner
     {
         private readonly ManualResetEventSlim notPaused = new(true);
@@ -60,7 +61,7 @@ namespace Norvetor.ModelCreator.Core.ModelRun
 
         public void StartModelRun()
         {
-            if (status != ModelRunStatus.Stopped)
+            if (status != ModelRunStatus.Stopped || !setupVerifier.IsRunSetupValid())
             {
                 return;
             }
