@@ -74,5 +74,35 @@ namespace Norvetor.ModelCreator.Tests
             Assert.Equal(150, DomeGeometry.GetDomeAzimuth(180, 0), 6);
             AppSettings.DoDomeGeometryCalculations = false;
         }
+    
+        [Fact]
+        public void AnSgpCameraIsChosenConnectedAndTakesImagesThroughTheProgram()
+        {
+            var sgp = InstallProgram("Sequence Generator/Sequence Generator.exe");
+            AppSettings.SGPServerAddress = FreeAddress();
+            using var program = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(sgp, AppSettings.SGPServerAddress) { RedirectStandardOutput = true });
+            program.StandardOutput.ReadLine();
+            try
+            {
+                StartWithProfile("ASCOM.Simulator.Telescope");
+                IoC.Get<IProfileManager>().ActiveProfile.CameraType = Core.SupportedSoftware.CameraSoftwareSupported.SGP;
+                var profileWindow = IoC.Get<Core.ViewModels.EquipmentProfileConfigurationViewModel>();
+                profileWindow.EditedProfile.Value.CameraType = Core.SupportedSoftware.CameraSoftwareSupported.SGP;
+                var chooser = IoC.Get<Core.ViewModels.CameraChooserViewModel>();
+                chooser.SetLastModelSelection(null);
+                Assert.Equal(new[] { "Camera stand-in" }, chooser.CameraModels);
+
+                SendCommandLineEvents("CameraEquipment");
+                var image = System.IO.Path.Combine(Home, "image.fits");
+                IoC.Get<EquipmentController>().Camera.TakeImage(1, image);
+
+                Assert.Equal("CameraConnected", Assert.Single(Events.OfType<EquipmentConnectedDisconnectedEvent>()).Message);
+                Assert.True(System.IO.File.Exists(image));
+            }
+            finally
+            {
+                program.Kill();
+            }
+        }
     }
 }

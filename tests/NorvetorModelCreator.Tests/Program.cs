@@ -60,14 +60,23 @@ namespace Norvetor.ModelCreator.Tests
         }
 
         /// <summary>
+        ///     An address on this machine that no server listens on.
+        /// </summary>
+        protected static string FreeAddress()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var address = $"http://127.0.0.1:{((System.Net.IPEndPoint)listener.LocalEndpoint).Port}/";
+            listener.Stop();
+            return address;
+        }
+
+        /// <summary>
         ///     Starts the stand-in server on this machine for the files of the folder; its address is returned.
         /// </summary>
         protected string StartServer(string folder, out System.Diagnostics.Process server)
         {
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            var prefix = $"http://127.0.0.1:{((System.Net.IPEndPoint)listener.LocalEndpoint).Port}/";
-            listener.Stop();
+            var prefix = FreeAddress();
             server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Path.Combine(HostPrograms, "HostPrograms"), $"serve {prefix} {folder}")
             {
                 RedirectStandardOutput = true

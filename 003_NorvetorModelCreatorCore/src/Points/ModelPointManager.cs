@@ -1,8 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Threading;
 using System.Windows;
-using Microsoft.Win32;
 using Norvetor.ModelCreator.Core.EquipmentProfiles;
 using Norvetor.ModelCreator.Core.Eventing;
 using Norvetor.ModelCreator.Core.Utilities;
@@ -36,24 +34,15 @@ namespace Norvetor.ModelCreator.Core.Points
 
     /// <summary>
     ///     The model points on the chart; they are kept in .mpo files: azimuth, elevation and type a line.
+    ///     The command line names a file to load with its LoadModelPoints event.
     /// </summary>
-    public sealed class ModelPointManager : IModelPointManager
+    public sealed class ModelPointManager : AbstractPointManager<ModelPoint>, IModelPointManager
     {
-        public const string FileExtension = ".mpo";
-
-        private readonly IApplicationConfiguration configuration;
-        private readonly SynchronizationContext context = SynchronizationContext.Current;
-        private readonly IProfileManager profileManager;
-
         public ModelPointManager(IEventRegistry eventRegistry, IApplicationConfiguration configuration, IProfileManager profileManager)
+            : base(eventRegistry, configuration, profileManager, ".mpo")
         {
-            this.configuration = configuration;
-            this.profileManager = profileManager;
             eventRegistry.RegisterEventConsumer<CommandLineOptionsEvent>(CommandLineHandler);
-            eventRegistry.RegisterEventConsumer<ProfileEvent>(ProfileEventHandler);
         }
-
-        public ObservableCollection<ModelPoint> PointList { get; } = new();
 
         public void AddNewPoint(Point point) =>
             context.Run(() => PointList.Add(new ModelPoint { PointAz = point.X, PointEl = point.Y, PointType = ModelPointType.RefinementPoint }));
@@ -74,35 +63,24 @@ namespace Norvetor.ModelCreator.Core.Points
 
         public int GetPointCount(ModelPointType type) => PointList.Count(p => p.PointType == type);
 
-        public void LoadPoints() =>
-            PointFiles.Choose(new OpenFileDialog(), configuration.GetPointsFolderPath(), FileExtension, LoadPoints);
-
-        public void LoadPoints(string path)
+        public override void LoadPoints(string path)
         {
-            var points = PointFiles.Read(path).Select(v => new ModelPoint
+            ReplacePoints(PointFiles.Read(path).Select(v => new ModelPoint
             {
                 PointAz = PointFiles.ToDouble(v[0]),
                 PointEl = PointFiles.ToDouble(v[1]),
                 PointType = v.Length > 2 && v[2] == nameof(ModelPointType.BasePoint) ? ModelPointType.BasePoint : ModelPointType.RefinementPoint
-            }).ToList();
-            context.Run(() =>
-            {
-                PointList.Clear();
-                points.ForEach(PointList.Add);
-            });
+            }).ToList());
             profileManager.SetPointFiles(path, null);
         }
 
-        public void SavePoints() =>
-            PointFiles.Choose(new SaveFileDialog(), configuration.GetPointsFolderPath(), FileExtension, SavePoints);
-
-        public void SavePoints(string path)
+        public override void SavePoints(string path)
         {
             PointFiles.Write(path, PointList.Select(p => new object[] { p.PointAz, p.PointEl, p.PointType }));
             profileManager.SetPointFiles(path, null);
         }
 
-        public void ClearPoints() => context.Run(() => PointList.Clear());
+        protected override string GetProfileFile(IProfile profile) => profile.ModelPointFile;
 
         private void Refresh(ModelPoint point) =>
             context.Run(() =>
@@ -119,14 +97,6 @@ namespace Norvetor.ModelCreator.Core.Points
             if ("LoadModelPoints".Equals(e.Message))
             {
                 LoadPoints(e.Value);
-            }
-        }
-
-        private void ProfileEventHandler(ProfileEvent e)
-        {
-            if (ProfileEvents.SET_ACTIVE_PROFILE.Equals(e.Message) && System.IO.File.Exists(e.ActiveProfile?.ModelPointFile))
-            {
-                LoadPoints(e.ActiveProfile.ModelPointFile);
             }
         }
     }
