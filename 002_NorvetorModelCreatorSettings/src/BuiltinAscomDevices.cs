@@ -10,7 +10,5 @@ namespace Norvetor.ModelCreator.Settings
 		public const string DomeDevice = "Dome";
 
 		public const string ObsCondDevice = "ObservingConditions";
-
-		public const string CameraDevice = "Camera";
 	}
 }
