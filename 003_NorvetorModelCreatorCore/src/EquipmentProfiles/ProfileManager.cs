@@ -102,7 +102,9 @@ namespace Norvetor.ModelCreator.Core.EquipmentProfiles
 
         public void SetPointFiles(string modelPointFile, string maskPointFile)
         {
-            if (ActiveProfile == null)
+            if (ActiveProfile == null
+                || (modelPointFile ?? ActiveProfile.ModelPointFile) == ActiveProfile.ModelPointFile
+                && (maskPointFile ?? ActiveProfile.MaskPointFile) == ActiveProfile.MaskPointFile)
             {
                 return;
             }

@@ -110,7 +110,7 @@ namespace Norvetor.ModelCreator.Core.ModelRun
                     solvedPoints.Clear();
                 }
 
-                foreach (var point in points)
+                for (var number = 1; number <= points.Count; number++)
                 {
                     notPaused.Wait();
                     if (aborted)
@@ -119,7 +119,7 @@ namespace Norvetor.ModelCreator.Core.ModelRun
                         break;
                     }
 
-                    RunPoint(profile, point, points.IndexOf(point) + 1);
+                    RunPoint(profile, points[number - 1], number);
                 }
 
                 if (solvedPoints.Count > 0)

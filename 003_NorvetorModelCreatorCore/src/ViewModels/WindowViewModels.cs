@@ -69,7 +69,7 @@ namespace Norvetor.ModelCreator.Core.ViewModels
         public static IEnumerable<GradientStop> GradientStops =>
             new[] { new GradientStop(Colors.LimeGreen, 0), new GradientStop(Colors.Yellow, 0.5), new GradientStop(Colors.Red, 1) };
 
-        public NotifyingProperty<ModelInformation> ModelInformation { get; } = new() { Value = mount.GetModelInformation() };
+        public NotifyingProperty<ModelInformation> ModelInformation { get; } = new();
 
         public NotifyingProperty<ModelPointInformation> SelectedModelPoint { get; } = new();
 
