@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading;
 using Norvetor.ModelCreator.Core.DependencyInjection;
 using Norvetor.ModelCreator.Core.Equipment;
 using Norvetor.ModelCreator.Core.EquipmentProfiles;
@@ -36,7 +35,7 @@ namespace Norvetor.ModelCreator.Tests
             var mainWindow = StartWithProfile("ASCOM.Simulator.Telescope");
 
             SendCommandLineEvents("CameraEquipment", "DomeEquipment", "MountEquipment", "ObsCondEquipment");
-            Thread.Sleep(200);
+            WaitFor(() => { lock (Events) return Events.OfType<DomePositionEvent>().Any(); });
 
             Assert.Equal(new[] { "CameraConnected", "DomeConnected", "MountConnected", "ObsCondConnected" },
                 Events.OfType<EquipmentConnectedDisconnectedEvent>().Select(e => e.Message));

@@ -51,16 +51,31 @@ namespace Norvetor.ModelCreator.Tests
         }
 
         [Fact]
-        public void MaskPointsStayInAzimuthOrderAndAreRemovedByIndex()
+        public void MaskPointsStayInAzimuthOrderAndTheHitOneIsRemoved()
         {
             var mask = IoC.Get<IMaskPointManager>();
             mask.AddNewPoint(new Point(200, 10));
             mask.AddNewPoint(new Point(50, 20));
             mask.AddNewPoint(new Point(100, 15));
 
-            mask.RemovePoint(1d);
+            mask.RemovePoint(0.99);
 
             Assert.Equal(new[] { 50d, 200d }, mask.PointList.Select(p => p.Az));
+        }
+
+        [Fact]
+        public void SavingPointsTellsTheChartTheNewFileName()
+        {
+            Start();
+            SaveProfile("Observatory");
+            IoC.Get<Core.EquipmentProfiles.IProfileManager>().RestoreLastProfileSelection("Observatory");
+            var file = Path.Combine(Home, "north.msk");
+
+            IoC.Get<IMaskPointManager>().SavePoints(file);
+
+            var update = Events.OfType<ProfileEvent>().Last();
+            Assert.Equal(ProfileEvents.UPDATE, update.Message);
+            Assert.Equal(file, update.ActiveProfile.MaskPointFile);
         }
 
         [Fact]

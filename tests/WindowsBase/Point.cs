@@ -1,4 +1,4 @@
-// Test helper standing in for WPF's System.Windows.Point, which the tests cannot load off Windows.
+// Test helper standing in for WPF's System.Windows.Point and ICollectionView, which the tests cannot load off Windows.
 namespace System.Windows
 {
     public struct Point(double x, double y)
@@ -7,4 +7,9 @@ namespace System.Windows
 
         public double Y { get; set; } = y;
     }
+}
+
+namespace System.ComponentModel
+{
+    public interface ICollectionView : Collections.IEnumerable;
 }

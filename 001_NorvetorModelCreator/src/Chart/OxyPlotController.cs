@@ -100,13 +100,13 @@ namespace Norvetor.ModelCreator.Chart
                 return;
             }
 
-            if(IsHittingMask(args))
+            if(IsHittingMask(args) || args.HitTestResult.Item is not ModelPoint point)
             {
                 ShowContextMenu();
             }
             else
             {
-                RemoveModelPoint((ModelPoint) args.HitTestResult.Item);
+                RemoveModelPoint(point);
             }
         }
 
@@ -136,9 +136,9 @@ namespace Norvetor.ModelCreator.Chart
 
             if(args.HitTestResult.Element.ToString().Equals(typeof(OxyPlotPointScatterSeries).FullName,
                                                             StringComparison.OrdinalIgnoreCase) &&
-               !"1".Equals(((OxyPlotPointScatterSeries) args.HitTestResult.Element).Title))
+               !"1".Equals(((OxyPlotPointScatterSeries) args.HitTestResult.Element).Title) && args.HitTestResult.Item is ModelPoint point)
             {
-                ToggleIsBasePoint((ModelPoint) args.HitTestResult.Item);
+                ToggleIsBasePoint(point);
                 return;
             }
 

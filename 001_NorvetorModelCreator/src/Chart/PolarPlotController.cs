@@ -23,11 +23,11 @@ namespace Norvetor.ModelCreator.Chart {
 
 		void AddOrToggleModelPoint(OxyMouseDownEventArgs args) {
 			var clickLocation = GetClickLocation(args);
-			if(args.HitTestResult != null) {
+			if(args.HitTestResult?.Item is ModelPoint point) {
 				bool flag = args.HitTestResult.Element.ToString()
 					.Equals(typeof(OxyPlotPointScatterSeries).FullName, StringComparison.OrdinalIgnoreCase);
 
-				if(flag) ToggleIsBasePoint((ModelPoint)args.HitTestResult.Item);
+				if(flag) ToggleIsBasePoint(point);
 			} else {
 				pointManager.AddNewPoint(clickLocation);
 			}
@@ -49,15 +49,15 @@ namespace Norvetor.ModelCreator.Chart {
 				PlotModel.Axes.Where(a => a.Maximum.Equals(90d)).First(),
 				PlotModel.Axes.Where(a => a.Maximum.Equals(360d)).First());
 
-			var clickLocation = new System.Windows.Point(iFactor.X, iFactor.Y);
+			var clickLocation = new System.Windows.Point((iFactor.Y * 180 / Math.PI % 360 + 360) % 360, 90 - iFactor.X);
 
 			return clickLocation;
 		}
 		void LeftMouseClick(OxyMouseDownEventArgs args) => AddOrToggleModelPoint(args);
 		void RemoveModelPoint(ModelPoint point) => pointManager.RemovePoint(point);
 		void RightMouseClick(OxyMouseDownEventArgs args) {
-			if(args.HitTestResult != null)
-				RemoveModelPoint((ModelPoint)args.HitTestResult.Item);
+			if(args.HitTestResult?.Item is ModelPoint point)
+				RemoveModelPoint(point);
 		}
 		void ToggleIsBasePoint(ModelPoint point) => pointManager.TogglePointType(point);
 	}

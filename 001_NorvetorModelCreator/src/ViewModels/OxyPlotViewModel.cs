@@ -43,7 +43,7 @@ namespace Norvetor.ModelCreator.ViewModels
 			const string SET_ACTIVE_PROFILE = ProfileEvents.SET_ACTIVE_PROFILE;
 			string eventName = e.Message;
 
-			if (SET_ACTIVE_PROFILE.Equals(eventName, compareArgs))
+			if (SET_ACTIVE_PROFILE.Equals(eventName, compareArgs) || ProfileEvents.UPDATE.Equals(eventName, compareArgs))
 			{
 				SetMaskAndModelNames();
 			}

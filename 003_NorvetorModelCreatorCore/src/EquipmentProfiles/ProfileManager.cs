@@ -112,6 +112,7 @@ namespace Norvetor.ModelCreator.Core.EquipmentProfiles
             ActiveProfile.ModelPointFile = modelPointFile ?? ActiveProfile.ModelPointFile;
             ActiveProfile.MaskPointFile = maskPointFile ?? ActiveProfile.MaskPointFile;
             SaveProfile(ActiveProfile);
+            eventRegistry.CreateEvent(new ProfileEvent(ProfileEvents.UPDATE, ActiveProfile));
         }
 
         private IProfile FindProfile(string name) =>

@@ -39,7 +39,7 @@ namespace Norvetor.ModelCreator.Core.Points
                 PointList.Insert(index, new MaskPoint { Az = point.X, El = point.Y });
             });
 
-        public void RemovePoint(double index) => context.Run(() => PointList.RemoveAt((int)index));
+        public void RemovePoint(double index) => context.Run(() => PointList.RemoveAt((int)System.Math.Round(index)));
 
         public override void LoadPoints(string path)
         {
