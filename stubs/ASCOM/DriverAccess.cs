@@ -38,22 +38,23 @@ namespace ASCOM.DriverAccess
     }
 
     /// <summary>
-    ///     A mount that slews where it is told and keeps the alignment model it is given.
+    ///     A mount that slews where it is told and keeps the alignment model it is given; as with a real driver,
+    ///     all its clients share the driver's one mount.
     /// </summary>
     public class Telescope(string driverId) : AscomDriver(driverId)
     {
         private static readonly Dictionary<string, List<double[]>> SavedModels = new();
-        private readonly List<double[]> alignment = new();
-        private List<double[]> pending;
+        private static readonly Dictionary<string, Mount> Mounts = new(StringComparer.OrdinalIgnoreCase);
+        private readonly Mount mount = GetMount(driverId ?? string.Empty);
 
-        public double Azimuth { get; private set; } = 180;
+        public double Azimuth => mount.Azimuth;
 
-        public double Altitude { get; private set; } = 45;
+        public double Altitude => mount.Altitude;
 
         public void SlewToAltAz(double azimuth, double altitude)
         {
-            Azimuth = azimuth;
-            Altitude = altitude;
+            mount.Azimuth = azimuth;
+            mount.Altitude = altitude;
         }
 
         /// <summary>
@@ -64,20 +65,21 @@ namespace ASCOM.DriverAccess
         {
             var body = command.Trim(':', '#');
             if (body == "GVP") return Description + "#";
-            if (body == "newalig") { pending = new List<double[]>(); return "V#"; }
+            var alignment = mount.Alignment;
+            if (body == "newalig") { mount.Pending = new List<double[]>(); return "V#"; }
             if (body == "delalig") { alignment.Clear(); return "1#"; }
             if (body == "getalst") return alignment.Count + "#";
             if (body == "endalig")
             {
                 alignment.Clear();
-                alignment.AddRange(pending ?? new List<double[]>());
+                alignment.AddRange(mount.Pending ?? new List<double[]>());
                 return "V#";
             }
 
             if (body.StartsWith("newalpt"))
             {
-                pending.Add(body[7..].Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray());
-                return pending.Count + "#";
+                mount.Pending.Add(body[7..].Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray());
+                return mount.Pending.Count + "#";
             }
 
             if (body.StartsWith("getali"))
@@ -102,6 +104,22 @@ namespace ASCOM.DriverAccess
         ///     The names of the models saved in the mount.
         /// </summary>
         public static IReadOnlyCollection<string> SavedModelNames => SavedModels.Keys;
+
+        private static Mount GetMount(string driverId)
+        {
+            lock (Mounts)
+            {
+                return Mounts.TryGetValue(driverId, out var mount) ? mount : Mounts[driverId] = new Mount();
+            }
+        }
+
+        private sealed class Mount
+        {
+            public readonly List<double[]> Alignment = new();
+            public double Altitude = 45;
+            public double Azimuth = 180;
+            public List<double[]> Pending;
+        }
     }
 
     /// <summary>

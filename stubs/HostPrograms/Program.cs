@@ -73,9 +73,9 @@ static byte[] Camera(HttpListenerRequest request)
     return System.Text.Encoding.UTF8.GetBytes(action == "list" ? "Camera stand-in\n" : "OK");
 }
 
-// Arguments: expected azimuth, elevation, regions, catalog, image path, wait. The field is solved from its
-// brightest star: its distance from the image centre, at 10 arcseconds a pixel, is the pointing error.
-// An image without a star is not solved.
+// Arguments: expected azimuth, elevation, regions, catalog, image path, wait, focal length (mm). The field is solved
+// from its brightest star: its distance from the image centre, at the scale of 5 µm pixels at that focal length, is
+// the pointing error. An image without a star, or without a focal length, is not solved.
 static void Solve(string[] values)
 {
     var image = values[4];
@@ -86,8 +86,10 @@ static void Solve(string[] values)
     var pixels = Enumerable.Range(0, width * height).Select(i => System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(start + i * 4))).ToArray();
     var brightest = Array.IndexOf(pixels, pixels.Max());
     double az = double.Parse(values[0], CultureInfo.InvariantCulture), el = double.Parse(values[1], CultureInfo.InvariantCulture);
-    var solvedEl = el + (brightest / width - height / 2.0) * 10 / 3600;
-    var solvedAz = az + (brightest % width - width / 2.0) * 10 / 3600 / Math.Cos(el * Math.PI / 180);
+    var focalLength = double.Parse(values[6], CultureInfo.InvariantCulture);
+    var scale = 206265 * 0.005 / focalLength;
+    var solvedEl = el + (brightest / width - height / 2.0) * scale / 3600;
+    var solvedAz = az + (brightest % width - width / 2.0) * scale / 3600 / Math.Cos(el * Math.PI / 180);
     File.WriteAllText(Path.ChangeExtension(image, ".apm"),
-        pixels.Max() > 0 ? string.Format(CultureInfo.InvariantCulture, "{0},{1},1", solvedAz, solvedEl) : "0,0,-1");
+        pixels.Max() > 0 && focalLength > 0 ? string.Format(CultureInfo.InvariantCulture, "{0},{1},1", solvedAz, solvedEl) : "0,0,-1");
 }

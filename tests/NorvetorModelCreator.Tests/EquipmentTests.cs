@@ -39,20 +39,26 @@ namespace Norvetor.ModelCreator.Tests
 
             Assert.Equal(new[] { "CameraConnected", "DomeConnected", "MountConnected", "ObsCondConnected" },
                 Events.OfType<EquipmentConnectedDisconnectedEvent>().Select(e => e.Message));
-            Assert.Contains(Events.OfType<MountPositionEvent>(), e => e.Message == MessageConstants.Location && e.Az == 180 && e.El == 45);
+            var telescope = new ASCOM.DriverAccess.Telescope("ASCOM.Simulator.Telescope");
+            Assert.Contains(Events.OfType<MountPositionEvent>(), e => e.Message == MessageConstants.Location && e.Az == telescope.Azimuth && e.El == telescope.Altitude);
             Assert.Contains(Events.OfType<DomePositionEvent>(), e => e.Az > 0);
             Assert.True(mainWindow.Is10MicronMountConnected.Value);
             Assert.NotNull(IoC.Get<EquipmentController>().ObservingConditions);
         }
 
         [Fact]
-        public void AMountThatFailsToConnectSendsNoConnectedEvent()
+        public void AMountThatFailsToConnectSendsNoConnectedEventAndTheBoxShowsItUnticked()
         {
-            StartWithProfile("ASCOM.Missing.Telescope");
+            var panel = StartWithProfile("ASCOM.Missing.Telescope").EquipmentControlViewModel;
+            var shown = 0;
+            panel.MountConnected.PropertyChanged += (s, e) => shown++;
 
             SendCommandLineEvents("MountEquipment");
+            panel.MountCommand.Execute(null);
 
             Assert.Empty(Events.OfType<EquipmentConnectedDisconnectedEvent>());
+            Assert.Equal(1, shown);
+            Assert.False(panel.MountConnected.Value);
             Assert.Contains(IoC.Get<ILogger>().LogEntries, e => e.Severity == LogSeverity.Error && e.Message.Contains("mount", System.StringComparison.OrdinalIgnoreCase));
         }
 
@@ -75,7 +81,7 @@ namespace Norvetor.ModelCreator.Tests
         }
     
         [Fact]
-        public void AnSgpCameraIsChosenConnectedAndTakesImagesThroughTheProgram()
+        public void AnSgpCameraIsChosenConnectedTakesImagesAndIsUntickedAfterTheProgramClosed()
         {
             var sgp = InstallProgram("Sequence Generator/Sequence Generator.exe");
             AppSettings.SGPServerAddress = FreeAddress();
@@ -83,7 +89,7 @@ namespace Norvetor.ModelCreator.Tests
             program.StandardOutput.ReadLine();
             try
             {
-                StartWithProfile("ASCOM.Simulator.Telescope");
+                var panel = StartWithProfile("ASCOM.Simulator.Telescope").EquipmentControlViewModel;
                 IoC.Get<IProfileManager>().ActiveProfile.CameraType = Core.SupportedSoftware.CameraSoftwareSupported.SGP;
                 var profileWindow = IoC.Get<Core.ViewModels.EquipmentProfileConfigurationViewModel>();
                 profileWindow.EditedProfile.Value.CameraType = Core.SupportedSoftware.CameraSoftwareSupported.SGP;
@@ -97,6 +103,13 @@ namespace Norvetor.ModelCreator.Tests
 
                 Assert.Equal("CameraConnected", Assert.Single(Events.OfType<EquipmentConnectedDisconnectedEvent>()).Message);
                 Assert.True(System.IO.File.Exists(image));
+
+                program.Kill();
+                program.WaitForExit();
+                panel.CameraCommand.Execute(null);
+
+                Assert.False(panel.CameraConnected.Value);
+                Assert.StartsWith("Could not disconnect the Camera", IoC.Get<ILogger>().LogEntries.Last().Message);
             }
             finally
             {

@@ -150,6 +150,41 @@ namespace Norvetor.ModelCreator.Tests
         }
 
         [Fact]
+        public void ARunAgainReplacesEachPointsSolveAndNamesPointsByTheirChartNumber()
+        {
+            var (runner, points) = PrepareRun();
+            AppSettings.ClearExistingAlignment = false;
+            points.TogglePointType(points.PointList[0]);
+            AppSettings.IncludeBasePoints = false;
+
+            runner.StartModelRun();
+            WaitFor(() => RunMessages.Contains(EventMessages.Completed));
+            runner.StartModelRun();
+            WaitFor(() => RunMessages.Count(m => m == EventMessages.Completed) == 2);
+
+            Assert.Equal(2, IoC.Get<IMount>().GetModelInformation().ModelPoints.Value.Count);
+            Assert.Equal(new[] { "Point 2 solved", "Point 3 solved" }, IoC.Get<ILogger>().LogEntries.Select(e => e.Message).Where(m => m.EndsWith("solved")).Distinct());
+        }
+
+        [Fact]
+        public void AMountMovedByAnotherProgramEndsTheRun()
+        {
+            var (runner, points) = PrepareRun();
+            OnFirstSolved(points, runner.PauseModelRun);
+            runner.StartModelRun();
+            WaitFor(() => RunMessages.Contains(EventMessages.Paused));
+
+            var otherProgram = new ASCOM.DriverAccess.Telescope("ASCOM.Simulator.Telescope") { Connected = true };
+            otherProgram.SlewToAltAz(10, 20);
+            runner.ContinueModelRun();
+            WaitFor(() => RunMessages.Contains(EventMessages.Completed));
+
+            Assert.Equal("Pointing mount slewed off program - resetting state machine to idle state.", IoC.Get<ILogger>().LogEntries.Last(e => e.Severity == LogSeverity.Error).Message);
+            Assert.Equal(new[] { ModelPointState.SolveSuccessful, ModelPointState.Unsolved, ModelPointState.Unsolved }, points.PointList.Select(p => p.PointState));
+            Assert.Equal(ModelRunStatus.Stopped, runner.GetModelRunStatus());
+        }
+
+        [Fact]
         public void TheVerifierRefusesARunWithoutPoints()
         {
             var (_, points) = PrepareRun();

@@ -20,7 +20,7 @@ namespace Norvetor.ModelCreator.Tests
     public abstract class ProgramTest
     {
         protected readonly List<object> Events = new();
-        protected readonly string Home = Directory.CreateTempSubdirectory("modelcreator").FullName;
+        protected readonly string Home = Directory.CreateTempSubdirectory("model creator ").FullName;
 
         protected ProgramTest()
         {
@@ -77,9 +77,9 @@ namespace Norvetor.ModelCreator.Tests
         protected string StartServer(string folder, out System.Diagnostics.Process server)
         {
             var prefix = FreeAddress();
-            server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Path.Combine(HostPrograms, "HostPrograms"), $"serve {prefix} {folder}")
+            server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Path.Combine(HostPrograms, "HostPrograms"))
             {
-                RedirectStandardOutput = true
+                ArgumentList = { "serve", prefix, folder }, RedirectStandardOutput = true
             });
             server.StandardOutput.ReadLine();
             return prefix;
@@ -116,7 +116,7 @@ namespace Norvetor.ModelCreator.Tests
         protected static void SaveProfile(string name, string mountId = "ASCOM.Simulator.Telescope") =>
             IoC.Get<IProfileManager>().SaveProfile(new Profile
             {
-                ProfileName = name, MountId = mountId, AscomCameraModel = "ASCOM.Simulator.Camera", DomeId = "ASCOM.Simulator.Dome",
+                ProfileName = name, MountId = mountId, FocalLength = 100, AscomCameraModel = "ASCOM.Simulator.Camera", DomeId = "ASCOM.Simulator.Dome",
                 ObsCondId = "ASCOM.Simulator.ObservingConditions"
             });
     }

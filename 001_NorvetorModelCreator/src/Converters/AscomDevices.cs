@@ -22,7 +22,7 @@ namespace Norvetor.ModelCreator.Converters
         /// <returns></returns>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            using (AscomProfileHelper ascomProfileHelper = new AscomProfileHelper(deviveType, (string)value))
+            using (AscomProfileHelper ascomProfileHelper = new AscomProfileHelper(deviveType, value as string))
             {
                 return ascomProfileHelper.GetDisplayValue();
             }

@@ -10,8 +10,8 @@ internal sealed class CameraNameConverter : IMultiValueConverter {
     private CameraNameConverter() {
     }
     public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture) {
+        if (values[1] is not IProfile profile) return string.Empty;
         _ = (string) values[0];
-        var profile = (IProfile) values[1];
         var cameraType = profile.CameraType;
 
         switch (cameraType) {

@@ -18,7 +18,7 @@ namespace Norvetor.ModelCreator.Converters
                               object? parameter,
                               CultureInfo? culture)
         {
-            return IsEquipmentTypeSelected((string)values[0]) && ((bool)values[1] == false);
+            return IsEquipmentTypeSelected(values[0] as string) && values[1] is false;
         }
 
         private bool IsEquipmentTypeSelected(string value)

@@ -114,7 +114,15 @@ namespace Norvetor.ModelCreator.Core.Equipment
                     mount.Disconnect();
                     return;
                 case EquipmentKind.Camera:
-                    Camera?.Disconnect();
+                    try
+                    {
+                        Camera?.Disconnect();
+                    }
+                    catch (Exception e)
+                    {
+                        logger.LogError($"Could not disconnect the {kind}: {e.Message}", LogCategory.Equipment);
+                    }
+
                     Camera = null;
                     break;
                 case EquipmentKind.Dome:

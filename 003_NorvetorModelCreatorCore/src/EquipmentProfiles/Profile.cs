@@ -10,6 +10,10 @@ namespace Norvetor.ModelCreator.Core.EquipmentProfiles
 
         string MountId { get; set; }
 
+        double SettleTime { get; set; }
+
+        int FocalLength { get; set; }
+
         CameraSoftwareSupported CameraType { get; set; }
 
         string AscomCameraModel { get; set; }
@@ -46,6 +50,10 @@ namespace Norvetor.ModelCreator.Core.EquipmentProfiles
 
         public string MountId { get; set; }
 
+        public double SettleTime { get; set; }
+
+        public int FocalLength { get; set; }
+
         public CameraSoftwareSupported CameraType { get; set; }
 
         public string AscomCameraModel { get; set; }
@@ -64,7 +72,7 @@ namespace Norvetor.ModelCreator.Core.EquipmentProfiles
 
         public PinPointCatalogEnum PinPointCatalog { get; set; }
 
-        public PlateSolve2RegionsEnum PlateSolve2Regions { get; set; }
+        public PlateSolve2RegionsEnum PlateSolve2Regions { get; set; } = PlateSolve2RegionsEnum.Regions100;
 
         public string ModelPointFile { get; set; }
 

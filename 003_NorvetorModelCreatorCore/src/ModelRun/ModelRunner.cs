@@ -37,7 +37,8 @@ namespace Norvetor.ModelCreator.Core.ModelRun
     }
 
     /// <summary>
-    ///     Once its setup is valid, slews to each selected point, images and solves it, and gives the mount the solved positions as its model.
+    ///     Once its setup is valid, slews to each selected point, lets the mount settle, images and solves it, and gives the mount the solved
+    ///     positions as its model, a point solved again with its latest solve. A mount that another program moved ends the run.
     /// </summary>
     public sealed class ModelRunner(
         IEventRegistry eventRegistry,
@@ -51,8 +52,9 @@ namespace Norvetor.ModelCreator.Core.ModelRun
         ILogger logger) : IModelRunner
     {
         private readonly ManualResetEventSlim notPaused = new(true);
-        private readonly List<(double Az, double El, double SolvedAz, double SolvedEl)> solvedPoints = new();
+        private readonly Dictionary<ModelPoint, (double Az, double El, double SolvedAz, double SolvedEl)> solvedPoints = new();
         private volatile bool aborted;
+        private (double Az, double El)? target;
         private volatile ModelRunStatus status;
 
         public static IEnumerable<ModelPoint> SelectPoints(IEnumerable<ModelPoint> points) =>
@@ -104,13 +106,14 @@ namespace Norvetor.ModelCreator.Core.ModelRun
             {
                 var profile = profileManager.ActiveProfile;
                 var points = SelectPoints(pointManager.PointList.ToList()).ToList();
+                target = null;
                 if (AppSettings.ClearExistingAlignment)
                 {
                     mount.ClearAlignment();
                     solvedPoints.Clear();
                 }
 
-                for (var number = 1; number <= points.Count; number++)
+                foreach (var point in points)
                 {
                     notPaused.Wait();
                     if (aborted)
@@ -119,12 +122,15 @@ namespace Norvetor.ModelCreator.Core.ModelRun
                         break;
                     }
 
-                    RunPoint(profile, points[number - 1], number);
+                    if (!RunPoint(profile, point, pointManager.PointList.IndexOf(point) + 1))
+                    {
+                        break;
+                    }
                 }
 
                 if (solvedPoints.Count > 0)
                 {
-                    mount.SetAlignment(solvedPoints);
+                    mount.SetAlignment(solvedPoints.Values);
                 }
             }
             catch (Exception e)
@@ -136,15 +142,27 @@ namespace Norvetor.ModelCreator.Core.ModelRun
             SetStatus(ModelRunStatus.Stopped, EventMessages.Completed);
         }
 
-        private void RunPoint(IProfile profile, ModelPoint point, int number)
+        private bool RunPoint(IProfile profile, ModelPoint point, int number)
         {
+            if (IsSlewedOff())
+            {
+                return false;
+            }
+
             pointManager.SetPointState(point, ModelPointState.Next);
             mount.SlewToAltAz(point.PointAz, point.PointEl);
+            target = (point.PointAz, point.PointEl);
+            Thread.Sleep(TimeSpan.FromSeconds(profile.SettleTime));
+            if (IsSlewedOff())
+            {
+                return false;
+            }
+
             var image = Path.Combine(configuration.GetImageFolderPath(), $"point{number}_{DateTime.Now:HHmmssfff}.fits");
             equipment.Camera.TakeImage(profile.ExposureTime, image);
             if (solver.TrySolve(profile, image, mount.Az, mount.El, out var solvedAz, out var solvedEl))
             {
-                solvedPoints.Add((mount.Az, mount.El, solvedAz, solvedEl));
+                solvedPoints[point] = (mount.Az, mount.El, solvedAz, solvedEl);
                 pointManager.SetPointState(point, ModelPointState.SolveSuccessful);
                 logger.LogInfo($"Point {number} solved", LogCategory.ModelRun);
             }
@@ -153,6 +171,22 @@ namespace Norvetor.ModelCreator.Core.ModelRun
                 pointManager.SetPointState(point, ModelPointState.SolveFailed);
                 logger.LogError($"Point {number} could not be solved", LogCategory.ModelRun);
             }
+
+            return true;
+        }
+
+        /// <summary>
+        ///     True when the mount is no longer where the run sent it: another program moved it.
+        /// </summary>
+        private bool IsSlewedOff()
+        {
+            if (target is not { } sent || Math.Abs((mount.Az - sent.Az + 540) % 360 - 180) < 0.1 && Math.Abs(mount.El - sent.El) < 0.1)
+            {
+                return false;
+            }
+
+            logger.LogError("Pointing mount slewed off program - resetting state machine to idle state.", LogCategory.ModelRun);
+            return true;
         }
 
         private void SetStatus(ModelRunStatus newStatus, string message)

@@ -11,7 +11,7 @@ namespace Norvetor.ModelCreator.Core.PlateSolver
 {
     /// <summary>
     ///     Solves an image with the profile's solver program: it is given the expected azimuth and elevation,
-    ///     the regions to search, the catalog and the image, and writes the solved position, or a failure,
+    ///     the regions to search, the catalog, the image and the focal length, and writes the solved position, or a failure,
     ///     beside the image in a .apm file ("az,el,1" when solved).
     /// </summary>
     public sealed class ExternalPlateSolver(ISoftwareRegistry softwareRegistry, ILogger logger)
@@ -33,9 +33,9 @@ namespace Norvetor.ModelCreator.Core.PlateSolver
                 return false;
             }
 
-            var arguments = string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},1", az, el, (int)profile.PlateSolve2Regions,
-                profile.PinPointCatalog, imagePath);
-            using (var process = Process.Start(details.Path, arguments))
+            var arguments = string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},1,{5}", az, el, (int)profile.PlateSolve2Regions,
+                profile.PinPointCatalog, imagePath, profile.FocalLength);
+            using (var process = Process.Start(new ProcessStartInfo(details.Path) { ArgumentList = { arguments } }))
             {
                 process.WaitForExit();
             }

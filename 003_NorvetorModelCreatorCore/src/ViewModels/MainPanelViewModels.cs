@@ -54,13 +54,7 @@ namespace Norvetor.ModelCreator.Core.ViewModels
             DomeCommand = new RelayCommand(() => Toggle(EquipmentKind.Dome));
             ObsCondCommand = new RelayCommand(() => Toggle(EquipmentKind.ObsCond));
             eventRegistry.RegisterEventConsumer<CommandLineOptionsEvent>(CommandLineHandler);
-            eventRegistry.RegisterEventConsumer<EquipmentConnectedDisconnectedEvent>(e =>
-            {
-                MountConnected.Value = equipment.IsConnected(EquipmentKind.Mount);
-                CameraConnected.Value = equipment.IsConnected(EquipmentKind.Camera);
-                DomeConnected.Value = equipment.IsConnected(EquipmentKind.Dome);
-                ObsCondConnected.Value = equipment.IsConnected(EquipmentKind.ObsCond);
-            });
+            eventRegistry.RegisterEventConsumer<EquipmentConnectedDisconnectedEvent>(e => ShowConnections());
         }
 
         public NotifyingProperty<bool> MountConnected { get; } = new();
@@ -89,6 +83,19 @@ namespace Norvetor.ModelCreator.Core.ViewModels
             {
                 equipment.Connect(kind);
             }
+
+            ShowConnections();
+        }
+
+        /// <summary>
+        ///     Shows each device's real state, also where a tick changed nothing.
+        /// </summary>
+        private void ShowConnections()
+        {
+            MountConnected.Value = equipment.IsConnected(EquipmentKind.Mount);
+            CameraConnected.Value = equipment.IsConnected(EquipmentKind.Camera);
+            DomeConnected.Value = equipment.IsConnected(EquipmentKind.Dome);
+            ObsCondConnected.Value = equipment.IsConnected(EquipmentKind.ObsCond);
         }
 
         private void CommandLineHandler(CommandLineOptionsEvent e)
