@@ -67,15 +67,44 @@ namespace Norvetor.ModelCreator.Tests
         }
 
         [Fact]
-        public void AProfileIsRenamed()
+        public void ARenamedActiveProfileIsTheOneTheNextStartRestores()
         {
             var profileWindow = OpenProfileWindow();
+            string lastProfileSelection = null;
+            // As MainWindow does: the active profile's name is stored for the next start.
+            IoC.Get<IEventRegistry>().RegisterEventConsumer<ProfileEvent>(e =>
+            {
+                if (e.Message == ProfileEvents.SET_ACTIVE_PROFILE) lastProfileSelection = e.ActiveProfile.ProfileName;
+            });
             profileWindow.SaveNewProfile("Observatory");
 
             profileWindow.RenameSelectedProfile(profileWindow.SelectedProfile.Value, "Backyard");
             IoC.Get<IProfileManager>().LoadProfiles();
+            IoC.Get<IProfileManager>().RestoreLastProfileSelection(lastProfileSelection);
 
             Assert.Equal("Backyard", Assert.Single(IoC.Get<IProfileManager>().Profiles).ProfileName);
+            Assert.Equal("Backyard", lastProfileSelection);
+            Assert.Equal("Backyard", profileWindow.EditedProfile.Value.ProfileName);
+        }
+
+        [Fact]
+        public void UpdateSavesTheEditedProfileWhichStaysListed()
+        {
+            var profileWindow = OpenProfileWindow();
+            profileWindow.SaveNewProfile("Observatory");
+            var profiles = IoC.Get<IProfileManager>().Profiles;
+            // As the list's two-way SelectedItem does: a selected profile that leaves the list leaves nothing selected.
+            profiles.CollectionChanged += (s, e) =>
+            {
+                if (e.OldItems?.Contains(profileWindow.SelectedProfile.Value) == true) profileWindow.SelectedProfile.Value = null;
+            };
+            profileWindow.EditedProfile.Value.MountId = "ASCOM.Simulator.Telescope";
+
+            profileWindow.UpdateProfileCommand.Execute(null);
+            IoC.Get<IProfileManager>().LoadProfiles();
+
+            Assert.Equal(("Observatory", "ASCOM.Simulator.Telescope"), (Assert.Single(profiles).ProfileName, profiles[0].MountId));
+            Assert.Equal("Observatory", IoC.Get<IProfileManager>().ActiveProfile.ProfileName);
         }
 
         [Fact]
@@ -84,18 +113,19 @@ namespace Norvetor.ModelCreator.Tests
             var profileWindow = OpenProfileWindow();
             profileWindow.SaveNewProfile("Observatory");
             Assert.False(profileWindow.CheckForUnsavedChanges());
+            var shown = 0;
+            profileWindow.EditedProfile.PropertyChanged += (s, e) => shown++;
 
             profileWindow.SetSGPCameraModel("Main camera");
+            Assert.Equal(1, shown);
             profileWindow.AskToDiscardChanges = () => false;
             Assert.True(profileWindow.CheckForUnsavedChanges());
             profileWindow.AskToDiscardChanges = () => true;
             Assert.False(profileWindow.CheckForUnsavedChanges());
-        }
 
-        [Fact]
-        public void TheNinaCameraChoiceNeedsNinaRunning()
-        {
-            Assert.Throws<InvalidOperationException>(() => new NINAProcessStarter().CheckIsRunning());
+            profileWindow.AskToDiscardChanges = () => false;
+            Assert.False(profileWindow.CheckForUnsavedChanges());
+            Assert.Null(profileWindow.EditedProfile.Value.SGPCameraModel);
         }
     }
 

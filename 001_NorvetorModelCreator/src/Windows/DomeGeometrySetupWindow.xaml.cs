@@ -21,6 +21,18 @@ namespace Norvetor.ModelCreator.Windows
 
         #endregion
 
+        #region Methods
+
+        /// <summary>
+        /// Closes the window once Save is clicked: a cancel button that has a command does not close it.
+        /// </summary>
+        private void Save_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+
+        #endregion
+
         #region Explicit Interface Methods
 
         void ICloseable.Close()

@@ -84,7 +84,10 @@ namespace Norvetor.ModelCreator.Windows
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             e.Cancel = this.viewModel.CheckForUnsavedChanges();
-            this.eventRegistry.UnregisterEventConsumer<CameraChooseEvent>(this.ChooseCamera);
+            if (!e.Cancel)
+            {
+                this.eventRegistry.UnregisterEventConsumer<CameraChooseEvent>(this.ChooseCamera);
+            }
         }
 
         /// <summary>

@@ -207,24 +207,39 @@ namespace Norvetor.ModelCreator.Core.ViewModels
         public void RenameSelectedProfile(IProfile profile, string name)
         {
             profileManager.RenameProfile(profile, name);
-            EditedProfile.Value.ProfileName = name;
+            ChangeEditedProfile(p => p.ProfileName = name);
+            if (profile == profileManager.ActiveProfile)
+            {
+                profileManager.SetActiveProfile(profile);
+            }
+
             SendUpdate(profile);
         }
 
-        public void SetAscomCameraModel(string model) => EditedProfile.Value.AscomCameraModel = model ?? EditedProfile.Value.AscomCameraModel;
+        public void SetAscomCameraModel(string model) => ChangeEditedProfile(p => p.AscomCameraModel = model ?? p.AscomCameraModel);
 
-        public void SetSGPCameraModel(string model) => EditedProfile.Value.SGPCameraModel = model ?? EditedProfile.Value.SGPCameraModel;
+        public void SetSGPCameraModel(string model) => ChangeEditedProfile(p => p.SGPCameraModel = model ?? p.SGPCameraModel);
 
-        public void SetNINACameraModel(string model) => EditedProfile.Value.NINACameraModel = model ?? EditedProfile.Value.NINACameraModel;
+        public void SetNINACameraModel(string model) => ChangeEditedProfile(p => p.NINACameraModel = model ?? p.NINACameraModel);
 
         /// <summary>
-        ///     True keeps the window open: there are changes the user did not save and wants to keep.
+        ///     True keeps the window open: there are changes the user did not save and wants to keep; dropped changes are undone.
         /// </summary>
         public bool CheckForUnsavedChanges()
         {
             var saved = SelectedProfile.Value ?? new Profile();
-            return JsonSerializer.Serialize(saved, saved.GetType()) != JsonSerializer.Serialize(EditedProfile.Value, EditedProfile.Value.GetType())
-                   && !AskToDiscardChanges();
+            if (JsonSerializer.Serialize(saved, saved.GetType()) == JsonSerializer.Serialize(EditedProfile.Value, EditedProfile.Value.GetType()))
+            {
+                return false;
+            }
+
+            if (!AskToDiscardChanges())
+            {
+                return true;
+            }
+
+            EditedProfile.Value = saved.Clone();
+            return false;
         }
 
         private void UpdateSelectedProfile()
@@ -234,11 +249,21 @@ namespace Norvetor.ModelCreator.Core.ViewModels
                 return;
             }
 
-            profileManager.Profiles.Remove(SelectedProfile.Value);
-            SelectedProfile.Value = EditedProfile.Value;
-            profileManager.SaveProfile(SelectedProfile.Value);
-            profileManager.SetActiveProfile(SelectedProfile.Value);
-            SendUpdate(SelectedProfile.Value);
+            var edited = EditedProfile.Value;
+            profileManager.Profiles[profileManager.Profiles.IndexOf(SelectedProfile.Value)] = edited;
+            SelectedProfile.Value = edited;
+            profileManager.SaveProfile(edited);
+            profileManager.SetActiveProfile(edited);
+            SendUpdate(edited);
+        }
+
+        /// <summary>
+        ///     Changes the edited profile and shows the window the change: the profile itself tells nothing.
+        /// </summary>
+        private void ChangeEditedProfile(Action<IProfile> change)
+        {
+            change(EditedProfile.Value);
+            EditedProfile.Value = EditedProfile.Value;
         }
 
         private void SendUpdate(IProfile profile) => eventRegistry.CreateEvent(new ProfileEvent(ProfileEvents.UPDATE, profile));
