@@ -100,11 +100,6 @@ namespace ASCOM.DriverAccess
             throw new DriverException($"Unknown command {command}");
         }
 
-        /// <summary>
-        ///     The names of the models saved in the mount.
-        /// </summary>
-        public static IReadOnlyCollection<string> SavedModelNames => SavedModels.Keys;
-
         private static Mount GetMount(string driverId)
         {
             lock (Mounts)

@@ -1,5 +1,8 @@
 // Stand-in for Xceed's Extended WPF Toolkit (not served here): the three controls the XAML uses,
-// registered for the toolkit's XAML namespace. Each keeps its value in a bindable property.
+// registered for the toolkit's XAML namespace. Each is a text box that shows its bindable value and
+// takes the one the user types: a number for the up-down boxes, a colour ColorConverter reads for the picker.
+using System;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
@@ -9,16 +12,46 @@ using System.Windows.Media;
 
 namespace Xceed.Wpf.Toolkit
 {
-    public class ColorPicker : Control
+    public class ColorPicker : TextBox
     {
         public static readonly DependencyProperty SelectedColorProperty = DependencyProperty.Register(
             nameof(SelectedColor), typeof(Color?), typeof(ColorPicker),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ColorPicker)d).ShowColor()));
 
         public Color? SelectedColor
         {
             get => (Color?)GetValue(SelectedColorProperty);
             set => SetValue(SelectedColorProperty, value);
+        }
+
+        protected override void OnTextChanged(TextChangedEventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (Read(Text) is { } color)
+            {
+                SelectedColor = color;
+            }
+        }
+
+        private static Color? Read(string text)
+        {
+            try
+            {
+                return ColorConverter.ConvertFromString(text) as Color?;
+            }
+            catch (Exception e) when (e is FormatException or ArgumentException)
+            {
+                return null;
+            }
+        }
+
+        private void ShowColor()
+        {
+            Background = SelectedColor is { } color ? new SolidColorBrush(color) : null;
+            if (Read(Text) != SelectedColor)
+            {
+                Text = SelectedColor?.ToString() ?? string.Empty;
+            }
         }
     }
 
@@ -26,12 +59,41 @@ namespace Xceed.Wpf.Toolkit
     {
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register(
             nameof(Value), typeof(T?), typeof(UpDown<T>),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((UpDown<T>)d).ShowValue()));
 
         public T? Value
         {
             get => (T?)GetValue(ValueProperty);
             set => SetValue(ValueProperty, value);
+        }
+
+        protected override void OnTextChanged(TextChangedEventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (Read(Text) is { } value)
+            {
+                Value = value;
+            }
+        }
+
+        private static T? Read(string text)
+        {
+            try
+            {
+                return (T)Convert.ChangeType(text, typeof(T), CultureInfo.CurrentCulture);
+            }
+            catch (Exception e) when (e is FormatException or OverflowException)
+            {
+                return null;
+            }
+        }
+
+        private void ShowValue()
+        {
+            if (!Equals(Read(Text), Value))
+            {
+                Text = Value?.ToString() ?? string.Empty;
+            }
         }
     }
 

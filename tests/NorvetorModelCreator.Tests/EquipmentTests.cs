@@ -35,13 +35,13 @@ namespace Norvetor.ModelCreator.Tests
             var mainWindow = StartWithProfile("ASCOM.Simulator.Telescope");
 
             SendCommandLineEvents("CameraEquipment", "DomeEquipment", "MountEquipment", "ObsCondEquipment");
-            WaitFor(() => { lock (Events) return Events.OfType<DomePositionEvent>().Any(); });
+            WaitFor(() => EventsOf<DomePositionEvent>().Any());
 
             Assert.Equal(new[] { "CameraConnected", "DomeConnected", "MountConnected", "ObsCondConnected" },
-                Events.OfType<EquipmentConnectedDisconnectedEvent>().Select(e => e.Message));
+                EventsOf<EquipmentConnectedDisconnectedEvent>().Select(e => e.Message));
             var telescope = new ASCOM.DriverAccess.Telescope("ASCOM.Simulator.Telescope");
-            Assert.Contains(Events.OfType<MountPositionEvent>(), e => e.Message == MessageConstants.Location && e.Az == telescope.Azimuth && e.El == telescope.Altitude);
-            Assert.Contains(Events.OfType<DomePositionEvent>(), e => e.Az > 0);
+            Assert.Contains(EventsOf<MountPositionEvent>(), e => e.Message == MessageConstants.Location && e.Az == telescope.Azimuth && e.El == telescope.Altitude);
+            Assert.Contains(EventsOf<DomePositionEvent>(), e => e.Az > 0);
             Assert.True(mainWindow.Is10MicronMountConnected.Value);
             Assert.NotNull(IoC.Get<EquipmentController>().ObservingConditions);
         }
@@ -56,7 +56,7 @@ namespace Norvetor.ModelCreator.Tests
             SendCommandLineEvents("MountEquipment");
             panel.MountCommand.Execute(null);
 
-            Assert.Empty(Events.OfType<EquipmentConnectedDisconnectedEvent>());
+            Assert.Empty(EventsOf<EquipmentConnectedDisconnectedEvent>());
             Assert.Equal(1, shown);
             Assert.False(panel.MountConnected.Value);
             Assert.Contains(IoC.Get<ILogger>().LogEntries, e => e.Severity == LogSeverity.Error && e.Message.Contains("mount", System.StringComparison.OrdinalIgnoreCase));
@@ -101,7 +101,7 @@ namespace Norvetor.ModelCreator.Tests
                 var image = System.IO.Path.Combine(Home, "image.fits");
                 IoC.Get<EquipmentController>().Camera.TakeImage(1, image);
 
-                Assert.Equal("CameraConnected", Assert.Single(Events.OfType<EquipmentConnectedDisconnectedEvent>()).Message);
+                Assert.Equal("CameraConnected", Assert.Single(EventsOf<EquipmentConnectedDisconnectedEvent>()).Message);
                 Assert.True(System.IO.File.Exists(image));
 
                 program.Kill();

@@ -61,7 +61,7 @@ namespace Norvetor.ModelCreator.Tests
             return (IoC.Get<IModelRunner>(), points);
         }
 
-        private string[] RunMessages => Events.OfType<ModelRunEvent>().Select(e => e.Message).ToArray();
+        private string[] RunMessages => EventsOf<ModelRunEvent>().Select(e => e.Message).ToArray();
 
         private static void OnFirstSolved(IModelPointManager points, Action action) =>
             points.PointList.CollectionChanged += (s, e) =>

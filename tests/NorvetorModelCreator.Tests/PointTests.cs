@@ -73,7 +73,7 @@ namespace Norvetor.ModelCreator.Tests
 
             IoC.Get<IMaskPointManager>().SavePoints(file);
 
-            var update = Events.OfType<ProfileEvent>().Last();
+            var update = EventsOf<ProfileEvent>().Last();
             Assert.Equal(ProfileEvents.UPDATE, update.Message);
             Assert.Equal(file, update.ActiveProfile.MaskPointFile);
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Norvetor.ModelCreator.Core.DependencyInjection;
 using Norvetor.ModelCreator.Core.EquipmentProfiles;
 using Norvetor.ModelCreator.Core.Eventing;
@@ -25,6 +26,8 @@ namespace Norvetor.ModelCreator.Tests
         protected ProgramTest()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Home);
+            // The user settings file: its folder is read once a process, so the first test's folder holds it for all.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(Home, "data")).FullName);
             Environment.SetEnvironmentVariable("ProgramFiles(x86)", Path.Combine(Home, "programs"));
             IoC.Init(new Core.DependencyInjection.ModelCreatorCoreModule(), new ModelCreatorUIModule());
             var registry = IoC.Get<IEventRegistry>();
@@ -100,6 +103,14 @@ namespace Norvetor.ModelCreator.Tests
 
             File.Copy(Path.Combine(source, "HostPrograms"), target, true);
             return target;
+        }
+
+        /// <summary>
+        ///     The events of a type so far; the mount's position reports keep coming from another thread.
+        /// </summary>
+        protected T[] EventsOf<T>()
+        {
+            lock (Events) return Events.OfType<T>().ToArray();
         }
 
         protected static void WaitFor(Func<bool> condition)

@@ -22,7 +22,7 @@ namespace Norvetor.ModelCreator.Tests
             IoC.Get<IProfileManager>().RestoreLastProfileSelection("Observatory");
 
             Assert.Equal("Observatory", IoC.Get<IProfileManager>().ActiveProfile.ProfileName);
-            var profileEvent = Assert.Single(Events.OfType<ProfileEvent>());
+            var profileEvent = Assert.Single(EventsOf<ProfileEvent>());
             Assert.Equal(ProfileEvents.SET_ACTIVE_PROFILE, profileEvent.Message);
         }
 
@@ -35,7 +35,18 @@ namespace Norvetor.ModelCreator.Tests
 
             Assert.False(IoC.Get<IProfileManager>().IsProfilePresentByName("Nowhere"));
             Assert.Null(IoC.Get<IProfileManager>().ActiveProfile);
-            Assert.Empty(Events.OfType<ProfileEvent>());
+            Assert.Empty(EventsOf<ProfileEvent>());
+        }
+
+        [Fact]
+        public void TheLineLoggedBeforeAFirstStartMadeItsFoldersIsInTheLogFile()
+        {
+            IoC.Get<Core.Logging.ILogger>().LogInfo("ModelCreator 1.0.0.0", Core.Logging.LogCategory.Application);
+            Start();
+            IoC.Get<Core.Logging.ILogger>().FlushLogFile();
+
+            var logFile = Directory.GetFiles(IoC.Get<IApplicationConfiguration>().GetLogFolderPath()).Single();
+            Assert.Contains("ModelCreator 1.0.0.0", File.ReadAllText(logFile));
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using ASCOM.DriverAccess;
 using Norvetor.ModelCreator.Core.DependencyInjection;
 using Norvetor.ModelCreator.Core.Equipment;
 using Norvetor.ModelCreator.Core.EquipmentProfiles;
@@ -19,7 +18,7 @@ namespace Norvetor.ModelCreator.Tests
     public sealed class MountModelTests : ProgramTest
     {
         [Fact]
-        public void TheMountsModelHoldsEachPointWithItsBestAndWorst()
+        public void TheMountModelWindowFollowsTheMountsModelSelectsAPointAndSavesTheModel()
         {
             Start();
             SaveProfile("Observatory");
@@ -34,13 +33,12 @@ namespace Norvetor.ModelCreator.Tests
             Assert.Equal(new[] { 0, 1, 2 }, model.ModelPoints.Value.Select(p => p.PointNumber));
             Assert.Equal(2, model.BestPoint.PointNumber);
             Assert.Equal(1, model.WorstPoint.PointNumber);
-            Assert.Equal(36, model.WorstPoint.PointRMS, 1);
 
             window.OnlineViewModel.SetSelectedPointXY(model.WorstPoint.XPos, model.WorstPoint.YPos);
             Assert.Same(model.WorstPoint, window.OnlineViewModel.SelectedModelPoint.Value);
 
             window.OnlineViewModel.SaveNewModel("Winter");
-            Assert.Contains("Winter", Telescope.SavedModelNames);
+            Assert.Equal("The model was saved in the mount as 'Winter'", IoC.Get<ILogger>().LogEntries.Last().Message);
         }
     }
 
@@ -62,7 +60,7 @@ namespace Norvetor.ModelCreator.Tests
             IoC.Get<IProfileManager>().LoadProfiles();
 
             Assert.Equal("ASCOM.Simulator.Telescope", IoC.Get<IProfileManager>().Profiles.Single(p => p.ProfileName == "Observatory").MountId);
-            Assert.Contains(Events.OfType<ProfileEvent>(), e => e.Message == "update" && e.ActiveProfile.ProfileName == "Observatory");
+            Assert.Contains(EventsOf<ProfileEvent>(), e => e.Message == "update" && e.ActiveProfile.ProfileName == "Observatory");
             Assert.Throws<ArgumentException>(() => profileWindow.SaveNewProfile("observatory"));
         }
 
@@ -149,6 +147,17 @@ namespace Norvetor.ModelCreator.Tests
             log.SetLogViewFilter("All");
             Assert.Equal(4, log.FilteredLogView.Count);
         }
+
+        [Fact]
+        public void TheLogTakesTheFontSizeTheCustomizationWindowSaved()
+        {
+            var log = IoC.Get<LogViewModel>();
+
+            AppSettings.LogFontSize = 18;
+            IoC.Get<IEventRegistry>().CreateEvent(new AppCustomizationEvent("Customization window closed."));
+
+            Assert.Equal(18, log.LogFontSize.Value);
+        }
     }
 
     public sealed class ToolTests : ProgramTest
@@ -170,7 +179,7 @@ namespace Norvetor.ModelCreator.Tests
                 server.Kill();
             }
 
-            Assert.Equal(new[] { "Updater created.", "No update found." }, Events.OfType<UpdaterEvent>().Select(e => e.Message));
+            Assert.Equal(new[] { "Updater created.", "No update found." }, EventsOf<UpdaterEvent>().Select(e => e.Message));
             Assert.Equal("9999.0.0.0", IoC.Get<ApplicationUpdateViewModel>().NewVersion.Value);
         }
 

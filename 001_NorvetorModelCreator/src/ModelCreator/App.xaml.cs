@@ -131,7 +131,7 @@ namespace ModelCreator
 
                 logger.LogException(ex, LogCategory.Application);
 
-                Process.Start("mailto:support@modelcreator.example?subject=Crash%20report&body=" + logger.GetLogEntriesAsString());
+                Process.Start(new ProcessStartInfo("mailto:support@modelcreator.example?subject=Crash%20report&body=" + Uri.EscapeDataString(logger.GetLogEntriesAsString())) { UseShellExecute = true });
                 Current.Shutdown();
             }
         }

@@ -104,7 +104,7 @@ namespace Norvetor.ModelCreator.Windows
 
         private void ResetUpdateLocations()
         {
-            this.TaiUTCSource.Text = AppSettings.TAIUTCSource = "https://www.meinberg.de/download/docs/people/ZWL/ARCHIVE/RFC8536/bulletin.leap.gz";
+            this.TaiUTCSource.Text = AppSettings.TAIUTCSource = "http://maia.usno.navy.mil/ser7/tai-utc.dat";
             this.FinalsSource.Text = AppSettings.FinalsSource = @"http://maia.usno.navy.mil/ser7/finals.all";
         }
 

@@ -253,7 +253,7 @@ namespace Norvetor.ModelCreator.Settings.Properties
 			set => this[nameof(finalsSource)] = value;
 		}
 
-		[UserScopedSetting, DefaultSettingValue("https://www.meinberg.de/download/docs/people/ZWL/ARCHIVE/RFC8536/bulletin.leap.gz")]
+		[UserScopedSetting, DefaultSettingValue("http://maia.usno.navy.mil/ser7/tai-utc.dat")]
 		public string taiUTCSource
 		{
 			get => (string)this[nameof(taiUTCSource)];

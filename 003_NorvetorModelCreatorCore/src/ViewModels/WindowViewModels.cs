@@ -20,7 +20,7 @@ using Norvetor.ModelCreator.Settings;
 namespace Norvetor.ModelCreator.Core.ViewModels
 {
     /// <summary>
-    ///     The log entries of the log window's selected tab: a category, or "All".
+    ///     The log entries of the log window's selected tab: a category, or "All"; the font size follows the customization window.
     /// </summary>
     public sealed class LogViewModel
     {
@@ -28,8 +28,9 @@ namespace Norvetor.ModelCreator.Core.ViewModels
         private readonly ILogger logger;
         private string filter = "All";
 
-        public LogViewModel(ILogger logger)
+        public LogViewModel(ILogger logger, IEventRegistry eventRegistry)
         {
+            eventRegistry.RegisterEventConsumer<AppCustomizationEvent>(e => LogFontSize.Value = AppSettings.LogFontSize);
             this.logger = logger;
             logger.EntryLogged += entry => context.Run(() =>
             {
@@ -43,7 +44,7 @@ namespace Norvetor.ModelCreator.Core.ViewModels
 
         public ObservableCollection<LogEntry> FilteredLogView { get; } = new();
 
-        public double LogFontSize => AppSettings.LogFontSize;
+        public NotifyingProperty<double> LogFontSize { get; } = new() { Value = AppSettings.LogFontSize };
 
         public void SetLogViewFilter(string header)
         {
