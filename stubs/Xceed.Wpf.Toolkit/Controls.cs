@@ -12,11 +12,38 @@ using System.Windows.Media;
 
 namespace Xceed.Wpf.Toolkit
 {
-    public class ColorPicker : TextBox
+    /// <summary>
+    ///     A text box that shows its value and takes the one its text reads as.
+    /// </summary>
+    public abstract class ValueTextBox<T> : TextBox where T : struct
+    {
+        protected abstract T? Shown { get; set; }
+
+        protected abstract T? Read(string text);
+
+        protected override void OnTextChanged(TextChangedEventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (Read(Text) is { } value)
+            {
+                Shown = value;
+            }
+        }
+
+        protected virtual void ShowValue()
+        {
+            if (!Equals(Read(Text), Shown))
+            {
+                Text = Shown?.ToString() ?? string.Empty;
+            }
+        }
+    }
+
+    public class ColorPicker : ValueTextBox<Color>
     {
         public static readonly DependencyProperty SelectedColorProperty = DependencyProperty.Register(
             nameof(SelectedColor), typeof(Color?), typeof(ColorPicker),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ColorPicker)d).ShowColor()));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ColorPicker)d).ShowValue()));
 
         public Color? SelectedColor
         {
@@ -24,16 +51,9 @@ namespace Xceed.Wpf.Toolkit
             set => SetValue(SelectedColorProperty, value);
         }
 
-        protected override void OnTextChanged(TextChangedEventArgs e)
-        {
-            base.OnTextChanged(e);
-            if (Read(Text) is { } color)
-            {
-                SelectedColor = color;
-            }
-        }
+        protected override Color? Shown { get => SelectedColor; set => SelectedColor = value; }
 
-        private static Color? Read(string text)
+        protected override Color? Read(string text)
         {
             try
             {
@@ -45,17 +65,14 @@ namespace Xceed.Wpf.Toolkit
             }
         }
 
-        private void ShowColor()
+        protected override void ShowValue()
         {
             Background = SelectedColor is { } color ? new SolidColorBrush(color) : null;
-            if (Read(Text) != SelectedColor)
-            {
-                Text = SelectedColor?.ToString() ?? string.Empty;
-            }
+            base.ShowValue();
         }
     }
 
-    public class UpDown<T> : TextBox where T : struct
+    public class UpDown<T> : ValueTextBox<T> where T : struct
     {
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register(
             nameof(Value), typeof(T?), typeof(UpDown<T>),
@@ -67,16 +84,9 @@ namespace Xceed.Wpf.Toolkit
             set => SetValue(ValueProperty, value);
         }
 
-        protected override void OnTextChanged(TextChangedEventArgs e)
-        {
-            base.OnTextChanged(e);
-            if (Read(Text) is { } value)
-            {
-                Value = value;
-            }
-        }
+        protected override T? Shown { get => Value; set => Value = value; }
 
-        private static T? Read(string text)
+        protected override T? Read(string text)
         {
             try
             {
@@ -85,14 +95,6 @@ namespace Xceed.Wpf.Toolkit
             catch (Exception e) when (e is FormatException or OverflowException)
             {
                 return null;
-            }
-        }
-
-        private void ShowValue()
-        {
-            if (!Equals(Read(Text), Value))
-            {
-                Text = Value?.ToString() ?? string.Empty;
             }
         }
     }
