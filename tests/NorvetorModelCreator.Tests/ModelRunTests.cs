@@ -166,17 +166,27 @@ namespace Norvetor.ModelCreator.Tests
             Assert.Equal(new[] { "Point 2 solved", "Point 3 solved" }, IoC.Get<ILogger>().LogEntries.Select(e => e.Message).Where(m => m.EndsWith("solved")).Distinct());
         }
 
-        [Fact]
-        public void AMountMovedByAnotherProgramEndsTheRun()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AMountMovedByAnotherProgramEndsTheRunWithThePointInHandAsItWas(bool whileSettling)
         {
             var (runner, points) = PrepareRun();
-            OnFirstSolved(points, runner.PauseModelRun);
-            runner.StartModelRun();
-            WaitFor(() => RunMessages.Contains(EventMessages.Paused));
-
             var otherProgram = new ASCOM.DriverAccess.Telescope("ASCOM.Simulator.Telescope") { Connected = true };
-            otherProgram.SlewToAltAz(10, 20);
-            runner.ContinueModelRun();
+            if (whileSettling)
+            {
+                // The run's slew to the second point reports its position; the other program moves the mount while the run settles there.
+                IoC.Get<IEventRegistry>().RegisterEventConsumer<MountPositionEvent>(e =>
+                {
+                    if (Math.Abs(e.Az - 150) < 1) otherProgram.SlewToAltAz(10, 20);
+                });
+            }
+            else
+            {
+                OnFirstSolved(points, () => otherProgram.SlewToAltAz(10, 20));
+            }
+
+            runner.StartModelRun();
             WaitFor(() => RunMessages.Contains(EventMessages.Completed));
 
             Assert.Equal("Pointing mount slewed off program - resetting state machine to idle state.", IoC.Get<ILogger>().LogEntries.Last(e => e.Severity == LogSeverity.Error).Message);

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using Norvetor.ModelCreator.Core.DependencyInjection;
@@ -11,6 +13,7 @@ using Norvetor.ModelCreator.Core.SupportedSoftware;
 using Norvetor.ModelCreator.Core.Utilities;
 using Norvetor.ModelCreator.Core.ViewModels;
 using Norvetor.ModelCreator.Settings;
+using Norvetor.ModelCreator.ViewModels;
 using Xunit;
 
 namespace Norvetor.ModelCreator.Tests
@@ -68,6 +71,7 @@ namespace Norvetor.ModelCreator.Tests
         public void ARenamedActiveProfileIsTheOneTheNextStartRestores()
         {
             var profileWindow = OpenProfileWindow();
+            var profileBox = IoC.Get<MainWindowViewModel>().ProfileComboBoxViewModel;
             string lastProfileSelection = null;
             // As MainWindow does: the active profile's name is stored for the next start.
             IoC.Get<IEventRegistry>().RegisterEventConsumer<ProfileEvent>(e =>
@@ -75,8 +79,13 @@ namespace Norvetor.ModelCreator.Tests
                 if (e.Message == ProfileEvents.SET_ACTIVE_PROFILE) lastProfileSelection = e.ActiveProfile.ProfileName;
             });
             profileWindow.SaveNewProfile("Observatory");
+            var shown = profileBox.SelectedProfile.Value;
+            var heard = new List<string>();
+            ((INotifyPropertyChanged)shown).PropertyChanged += (s, e) => heard.Add(((IProfile)s).ProfileName);
 
             profileWindow.RenameSelectedProfile(profileWindow.SelectedProfile.Value, "Backyard");
+            Assert.Same(shown, Assert.Single(profileBox.Profiles));
+            Assert.Equal(new[] { "Backyard" }, heard);
             IoC.Get<IProfileManager>().LoadProfiles();
             IoC.Get<IProfileManager>().RestoreLastProfileSelection(lastProfileSelection);
 

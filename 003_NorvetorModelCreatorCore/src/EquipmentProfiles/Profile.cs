@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using Norvetor.ModelCreator.Core.PinPointCatalogHelper;
 using Norvetor.ModelCreator.Core.PlateSolveParameterHelper;
 using Norvetor.ModelCreator.Core.SupportedSoftware;
@@ -42,11 +43,23 @@ namespace Norvetor.ModelCreator.Core.EquipmentProfiles
     }
 
     /// <summary>
-    ///     A named set of equipment and solver choices.
+    ///     A named set of equipment and solver choices; the lists that show it hear when it is renamed.
     /// </summary>
-    public sealed class Profile : IProfile
+    public sealed class Profile : IProfile, INotifyPropertyChanged
     {
-        public string ProfileName { get; set; }
+        private string profileName;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public string ProfileName
+        {
+            get => profileName;
+            set
+            {
+                profileName = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ProfileName)));
+            }
+        }
 
         public string MountId { get; set; }
 
@@ -78,7 +91,12 @@ namespace Norvetor.ModelCreator.Core.EquipmentProfiles
 
         public string MaskPointFile { get; set; }
 
-        public IProfile Clone() => (IProfile)MemberwiseClone();
+        public IProfile Clone()
+        {
+            var clone = (Profile)MemberwiseClone();
+            clone.PropertyChanged = null;
+            return clone;
+        }
 
         public override string ToString() => ProfileName;
     }

@@ -38,7 +38,8 @@ namespace Norvetor.ModelCreator.Core.ModelRun
 
     /// <summary>
     ///     Once its setup is valid, slews to each selected point, lets the mount settle, images and solves it, and gives the mount the solved
-    ///     positions as its model, a point solved again with its latest solve. A mount that another program moved ends the run.
+    ///     positions as its model, a point solved again with its latest solve. A mount that another program moved ends the run; the point
+    ///     in hand when a run ends early goes back to its earlier state.
     /// </summary>
     public sealed class ModelRunner(
         IEventRegistry eventRegistry,
@@ -55,6 +56,7 @@ namespace Norvetor.ModelCreator.Core.ModelRun
         private readonly Dictionary<ModelPoint, (double Az, double El, double SolvedAz, double SolvedEl)> solvedPoints = new();
         private volatile bool aborted;
         private (double Az, double El)? target;
+        private (ModelPoint Point, ModelPointState EarlierState)? pointInHand;
         private volatile ModelRunStatus status;
 
         public static IEnumerable<ModelPoint> SelectPoints(IEnumerable<ModelPoint> points) =>
@@ -139,6 +141,12 @@ namespace Norvetor.ModelCreator.Core.ModelRun
                 eventRegistry.CreateEvent(new ModelRunEvent(EventMessages.Failed));
             }
 
+            if (pointInHand is { } unfinished)
+            {
+                pointManager.SetPointState(unfinished.Point, unfinished.EarlierState);
+                pointInHand = null;
+            }
+
             SetStatus(ModelRunStatus.Stopped, EventMessages.Completed);
         }
 
@@ -149,6 +157,7 @@ namespace Norvetor.ModelCreator.Core.ModelRun
                 return false;
             }
 
+            pointInHand = (point, point.PointState);
             pointManager.SetPointState(point, ModelPointState.Next);
             mount.SlewToAltAz(point.PointAz, point.PointEl);
             target = (point.PointAz, point.PointEl);
@@ -172,6 +181,7 @@ namespace Norvetor.ModelCreator.Core.ModelRun
                 logger.LogError($"Point {number} could not be solved", LogCategory.ModelRun);
             }
 
+            pointInHand = null;
             return true;
         }
 
