@@ -34,10 +34,7 @@ namespace Norvetor.ModelCreator.UserControls
         private void ProfileEventHandler(ProfileEvent e)
         {
             if ("update".Equals(e.Message, StringComparison.OrdinalIgnoreCase))
-            {
-                ProfileListBox.Items.Refresh();
                 ProfileListBox.SelectedItem = e.ActiveProfile;
-            }
         }
 
         private void SaveNewProfile_Click(object sender, RoutedEventArgs e)

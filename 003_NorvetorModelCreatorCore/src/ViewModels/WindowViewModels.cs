@@ -259,7 +259,8 @@ namespace Norvetor.ModelCreator.Core.ViewModels
         }
 
         /// <summary>
-        ///     Changes the edited profile and shows the window the change: the profile itself tells nothing.
+        ///     Changes the edited profile and shows the window the change: the profile itself tells only a new name, and the
+        ///     update button's rule binds the whole profile.
         /// </summary>
         private void ChangeEditedProfile(Action<IProfile> change)
         {
