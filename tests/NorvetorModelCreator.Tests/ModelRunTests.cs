@@ -176,9 +176,10 @@ namespace Norvetor.ModelCreator.Tests
             if (whileSettling)
             {
                 // The run's slew to the second point reports its position; the other program moves the mount while the run settles there.
+                // Only while this test's run goes: the shared mount's position reports go on after the test ends.
                 IoC.Get<IEventRegistry>().RegisterEventConsumer<MountPositionEvent>(e =>
                 {
-                    if (Math.Abs(e.Az - 150) < 1) otherProgram.SlewToAltAz(10, 20);
+                    if (runner.GetModelRunStatus() == ModelRunStatus.Running && Math.Abs(e.Az - 150) < 1) otherProgram.SlewToAltAz(10, 20);
                 });
             }
             else
