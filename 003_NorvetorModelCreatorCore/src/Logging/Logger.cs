@@ -113,9 +113,9 @@ namespace Norvetor.ModelCreator.Core.Logging
 
         private Serilog.Core.Logger GetLogFile()
         {
-            var folder = configuration.GetLogFolderPath();
             if (logFile == null)
             {
+                var folder = configuration.GetLogFolderPath();
                 Directory.CreateDirectory(folder);
                 logFile = new LoggerConfiguration()
                     .WriteTo.File(Path.Combine(folder, $"ModelCreator_{DateTime.Now:yyyyMMdd_HHmmss}.log"))
