@@ -116,7 +116,7 @@ internal abstract class AbstractPlotModel : PlotModel
     protected OxyColor GetColorByOffset(double offset)
     {
         GradientStop[] gradientStops = MountModelOnlineViewModel.GradientStops.OrderBy(x => x.Offset).ToArray();
-        double normalizedOffset = offset / modelErrorRange;
+        double normalizedOffset = modelErrorRange > 0 ? offset / modelErrorRange : 0;
         GradientStop fullColorStop = gradientStops.Last(s => s.Offset <= normalizedOffset);
         GradientStop zeroColorStop = gradientStops.First(s => s.Offset >= normalizedOffset);
 
