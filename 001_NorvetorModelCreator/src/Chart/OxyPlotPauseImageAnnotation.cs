@@ -28,6 +28,8 @@ namespace Norvetor.ModelCreator.Chart
             {
                 isPaused = true;
             }
+
+            PlotModel?.InvalidatePlot(false);
         }
 
         private void SubscribeToEvents()
@@ -45,8 +47,8 @@ namespace Norvetor.ModelCreator.Chart
 
         private static OxyImage GetOxyImageFromPng()
         {
-            var bitmap = new Bitmap(Resources.PauseSign);
-            System.IO.Stream stream = new MemoryStream();
+            using var bitmap = new Bitmap(Resources.PauseSign);
+            using System.IO.Stream stream = new MemoryStream();
             bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
             stream.Position = 0;
             return new OxyImage(stream);

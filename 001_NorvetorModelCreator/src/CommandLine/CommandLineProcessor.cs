@@ -218,7 +218,7 @@ namespace Norvetor.ModelCreator.CommandLine
         {
             if (this.args.Contains("-profile", StringComparer.OrdinalIgnoreCase))
             {
-                this.profileName = this.args[this.args.IndexOf("-profile") + 1];
+                this.profileName = this.GetOptionValue("-profile");
 
                 if (!this.profileManager.IsProfilePresentByName(this.profileName))
                 {

@@ -40,7 +40,8 @@ namespace Norvetor.ModelCreator.Utilities
                 ? @"Software\WOW6432Node\ASCOM"
                 : @"Software\ASCOM";
 
-            RegistryKey parentKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(keyPath);
+            using RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
+            using RegistryKey parentKey = baseKey.OpenSubKey(keyPath);
 
             if (parentKey == null)
                 return false;
@@ -50,7 +51,7 @@ namespace Norvetor.ModelCreator.Utilities
             // Check each entry for an ASCOM Platform of version 6.2 or later
             for (int index = 0; index < subKeyNames.Length; index++)
             {
-                RegistryKey subKey = parentKey.OpenSubKey(subKeyNames[index]);
+                using RegistryKey subKey = parentKey.OpenSubKey(subKeyNames[index]);
 
                 if (subKey == null)
                     continue;
@@ -74,7 +75,8 @@ namespace Norvetor.ModelCreator.Utilities
         private static bool CheckDotNetVersion()
         {
             bool isInstalled = true;
-            using (RegistryKey ndpKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\"))
+            using RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
+            using (RegistryKey ndpKey = baseKey.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\"))
             {
                 if (ndpKey != null && ndpKey.GetValue(@"Release") != null)
                 {

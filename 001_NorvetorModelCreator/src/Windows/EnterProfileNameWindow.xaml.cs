@@ -6,7 +6,7 @@ namespace Norvetor.ModelCreator.Windows
 {
     public partial class EnterProfileNameWindow : Window
     {
-        private static readonly Regex prohibitedCharacters = new Regex("[\\/:*?\"<>|]");
+        private static readonly Regex prohibitedCharacters = new Regex("[\\\\/:*?\"<>|]");
 
         public EnterProfileNameWindow(string title, string caption, string profileName = null)
         {
