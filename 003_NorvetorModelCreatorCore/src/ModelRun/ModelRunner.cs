@@ -169,9 +169,10 @@ namespace Norvetor.ModelCreator.Core.ModelRun
 
             var image = Path.Combine(configuration.GetImageFolderPath(), $"point{number}_{DateTime.Now:HHmmssfff}.fits");
             equipment.Camera.TakeImage(profile.ExposureTime, image);
-            if (solver.TrySolve(profile, image, mount.Az, mount.El, out var solvedAz, out var solvedEl))
+            var (az, el) = (mount.Az, mount.El);
+            if (solver.TrySolve(profile, image, az, el, out var solvedAz, out var solvedEl))
             {
-                solvedPoints[point] = (mount.Az, mount.El, solvedAz, solvedEl);
+                solvedPoints[point] = (az, el, solvedAz, solvedEl);
                 pointManager.SetPointState(point, ModelPointState.SolveSuccessful);
                 logger.LogInfo($"Point {number} solved", LogCategory.ModelRun);
             }
