@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using System.Windows;
 
 namespace Norvetor.ModelCreator.Utilities
@@ -12,13 +11,10 @@ namespace Norvetor.ModelCreator.Utilities
 
         public object Data
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get => (object) GetValue(DataProperty);
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetValue(DataProperty, value);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override Freezable CreateInstanceCore()
         {
             return new BindingProxy();

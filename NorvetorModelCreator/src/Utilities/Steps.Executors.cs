@@ -11,13 +11,11 @@ namespace Norvetor.ModelCreator.Utilities
 	using System.Collections.ObjectModel;
 	using System.ComponentModel;
 	using System.Linq;
-	using System.Runtime.CompilerServices;
 	using System.Text.RegularExpressions;
 	using System.Windows.Data;
 
 	internal static class ChartUtility
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void ConfigureAsPolarSeries(this OxyPlotPointScatterSeries series)
         {
             series.DataFieldY = series.DataFieldX;
@@ -25,7 +23,6 @@ namespace Norvetor.ModelCreator.Utilities
             series.Title = string.Empty;
         }
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static ICollectionView CreateCollectionView<T>(OxyPlotPointSeries series, SeriesDetailsAttribute details, ObservableCollection<T> source)
         {
             if (series.Equals(OxyPlotPointSeries.MaskPoint))
@@ -47,14 +44,12 @@ namespace Norvetor.ModelCreator.Utilities
 		private readonly IApplicationConfiguration configuration;
 		private readonly ILogger logger;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public HouseKeeper(IApplicationConfiguration configuration, ILogger logger)
 		{
 			this.configuration = configuration;
             this.logger = logger;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void DoHousekeeping()
 		{
 			this.DoLogHousekeeping();
@@ -62,7 +57,6 @@ namespace Norvetor.ModelCreator.Utilities
 			this.DoPictureHousekeeping();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DoLogHousekeeping()
 		{
 			try
@@ -86,7 +80,6 @@ namespace Norvetor.ModelCreator.Utilities
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void DoModelFileHouseKeeping()
 		{
 			var pattern = new Regex("MODEL_FILE_PATTERN");
@@ -124,7 +117,6 @@ namespace Norvetor.ModelCreator.Utilities
 			}
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
 		private void DoPictureHousekeeping()
 		{
 			var image = new System.IO.DirectoryInfo(this.configuration.GetImageFolderPath());

@@ -1,59 +1,49 @@
 using System;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace ModelCreator.Metadata
 {
 	internal partial class MetadataTokenResolver
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static RuntimeTypeHandle ResolveTypeHandle(int token)
 		{
 			return MetadataTokenResolver.moduleHandle.GetRuntimeTypeHandleFromMetadataToken(token);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static RuntimeFieldHandle ResolveFieldHandle(int token)
 		{
 			return MetadataTokenResolver.moduleHandle.GetRuntimeFieldHandleFromMetadataToken(token);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public MetadataTokenResolver()
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		static MetadataTokenResolver()
 		{
 			MetadataTokenResolver.moduleHandle = MetadataTokenResolver.GetModuleHandle(((object[])MetadataTokenResolver.GetModules(MetadataTokenResolver.GetTypeFromHandle(typeof(MetadataTokenResolver).TypeHandle).Assembly))[0]);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static bool ReturnTrue()
 		{
 			return true;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static bool ReturnFalse()
 		{
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static Type GetTypeFromHandle(RuntimeTypeHandle handle)
 		{
 			return Type.GetTypeFromHandle(handle);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetModules(object assembly)
 		{
 			return ((Assembly)assembly).GetModules();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static ModuleHandle GetModuleHandle(object module)
 		{
 			return ((Module)module).ModuleHandle;

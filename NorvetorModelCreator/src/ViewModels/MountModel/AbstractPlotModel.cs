@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Windows.Media;
 using Norvetor.ModelCreator.Core.Eventing;
 using Norvetor.ModelCreator.Core.MountControl;
@@ -28,7 +27,6 @@ internal abstract class AbstractPlotModel : PlotModel
 
     protected abstract void SetAxisLimits(ModelInformation modelInformation);
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public AbstractPlotModel(IEventRegistry eventRegistry, IMount mount)
     {
         this.eventRegistry = eventRegistry;
@@ -38,7 +36,6 @@ internal abstract class AbstractPlotModel : PlotModel
         RestoreChartData();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void RestoreChartData()
     {
         ModelInformation cachedModelInformation = mount.GetModelInformation();
@@ -48,20 +45,17 @@ internal abstract class AbstractPlotModel : PlotModel
         }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public void Cleanup()
     {
         eventRegistry.UnregisterEventConsumer<MountModelEvent>(MountModelEventHandler);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     protected void AddModelPoints(ModelInformation modelInformation)
     {
         Series.Clear();
         modelInformation.ModelPoints.Value.ForEach(p => { Series.Add(GetSeriesWithPoint(p, modelInformation)); });
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     protected void HandleModelData(ModelInformation modelInformation)
     {
         const bool updateData = true;
@@ -76,7 +70,6 @@ internal abstract class AbstractPlotModel : PlotModel
         InvalidatePlot(updateData);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void MountModelEventHandler(MountModelEvent e)
     {
         if (string.Equals(EventMessages.ModelChanged, e.Message, StringComparison.OrdinalIgnoreCase))
@@ -86,13 +79,11 @@ internal abstract class AbstractPlotModel : PlotModel
         }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void SubscribeToEvents()
     {
         eventRegistry.RegisterEventConsumer<MountModelEvent>(MountModelEventHandler);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public void HighlightPoint(int number)
     {
         ResetHightlight();
@@ -103,7 +94,6 @@ internal abstract class AbstractPlotModel : PlotModel
         InvalidatePlot(true);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void ResetHightlight()
     {
         Series.ForEach(s =>
@@ -112,7 +102,6 @@ internal abstract class AbstractPlotModel : PlotModel
         });
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     protected OxyColor GetColorByOffset(double offset)
     {
         GradientStop[] gradientStops = MountModelOnlineViewModel.GradientStops.OrderBy(x => x.Offset).ToArray();

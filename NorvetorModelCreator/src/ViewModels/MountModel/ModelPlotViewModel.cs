@@ -3,17 +3,15 @@ using OxyPlot;
 namespace Norvetor.ModelCreator.ViewModels.MountModel;
 
 internal sealed class ModelPlotViewModel {
-    public PlotController ModelPlotController { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+    public PlotController ModelPlotController { get; }
 
-    public XYModelPlotModel ModelPlotModel { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+    public XYModelPlotModel ModelPlotModel { get; }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public ModelPlotViewModel(XYModelPlotController controller) {
         ModelPlotController = controller;
         ModelPlotModel = (XYModelPlotModel)controller.PlotModel;
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void Cleanup() {
         ((XYModelPlotController)ModelPlotController).Cleanup();
     }

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 using Norvetor.ModelCreator.Core.DependencyInjection;
 using Norvetor.ModelCreator.Core.Eventing;
 using Norvetor.ModelCreator.Core.MountControl;
@@ -14,9 +13,8 @@ namespace Norvetor.ModelCreator.ViewModels.MountModel;
 internal sealed class PolarPlotController : PlotController {
     private readonly MountModelOnlineViewModel viewModel;
     
-    public PolarPlotModel PlotModel { [MethodImpl(MethodImplOptions.NoInlining)] get; }
+    public PolarPlotModel PlotModel { get; }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public PolarPlotController(MountModelOnlineViewModel viewModel) {
         this.viewModel = viewModel;
 
@@ -26,31 +24,26 @@ internal sealed class PolarPlotController : PlotController {
         SubscribeToPointSelection();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public void Cleanup() {
         viewModel.SelectedModelPoint.PropertyChanged -= SelectedModelPoint_PropertyChanged;
         PlotModel.Cleanup();
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void SelectedModelPoint_PropertyChanged(object sender, PropertyChangedEventArgs e) {
         if (((NotifyingProperty<ModelPointInformation>)sender).Value is { } modelPoint) {
             PlotModel.HighlightPoint(modelPoint.PointNumber);
         }
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void SubscribeToPointSelection() {
         viewModel.SelectedModelPoint.PropertyChanged += SelectedModelPoint_PropertyChanged;
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void BindLeftMouseClick() {
         this.BindMouseDown(OxyMouseButton.Left, new DelegatePlotCommand<OxyMouseDownEventArgs>(
                                (_, _, args) => LeftMouseClick(args)));
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private void LeftMouseClick(OxyMouseDownEventArgs args) {
         if (args.HitTestResult is not { } hitTestResult) {
             return;

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using Norvetor.ModelCreator.Core.Eventing;
 using Norvetor.ModelCreator.Core.MountControl;
 using Norvetor.ModelCreator.Core.Utilities;
@@ -12,7 +11,6 @@ namespace Norvetor.ModelCreator.ViewModels.MountModel;
 internal sealed class PolarPlotModel : AbstractPlotModel {
     private MagnitudeAxis magnitudeAxis = null!;
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     public PolarPlotModel(IEventRegistry eventRegistry, IMount mount) : base(eventRegistry, mount) {
     }
 
@@ -39,7 +37,6 @@ internal sealed class PolarPlotModel : AbstractPlotModel {
         PlotAreaBorderThickness = new OxyThickness(0);
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private AngleAxis GetAngleAxis() {
         return new AngleAxis {
             MajorGridlineStyle = LineStyle.Dot, 
@@ -55,7 +52,6 @@ internal sealed class PolarPlotModel : AbstractPlotModel {
         };
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     private MagnitudeAxis GetMagnitudeAxis() {
         return new MagnitudeAxis {
             MajorGridlineStyle = LineStyle.Solid, 

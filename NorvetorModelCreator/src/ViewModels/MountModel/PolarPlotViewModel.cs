@@ -3,17 +3,15 @@ using OxyPlot;
 namespace Norvetor.ModelCreator.ViewModels.MountModel;
 
 internal sealed class PolarPlotViewModel {
-    public PlotController PolarPlotController { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+    public PlotController PolarPlotController { get; }
 
-    public PolarPlotModel PolarPlotModel { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+    public PolarPlotModel PolarPlotModel { get; }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public PolarPlotViewModel(PolarPlotController controller) {
         PolarPlotController = controller;
         PolarPlotModel = (PolarPlotModel)controller.PlotModel;
     }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void Cleanup() {
         ((PolarPlotController)PolarPlotController).Cleanup();
     }
