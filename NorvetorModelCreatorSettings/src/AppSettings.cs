@@ -90,7 +90,7 @@ namespace Norvetor.ModelCreator.Settings
 
 		public static string LastProfileSelection
 		{
-			get => (string)Props.lastProfileSelection;
+			get => Props.lastProfileSelection;
 			set => Props.lastProfileSelection = value;
 		}
 
@@ -162,61 +162,61 @@ namespace Norvetor.ModelCreator.Settings
 
 		public static string BasePointColor
 		{
-			get => (string)Props.basePointColor;
+			get => Props.basePointColor;
 			set => Props.basePointColor = value;
 		}
 
 		public static string BasePointNextColor
 		{
-			get => (string)Props.basePointNextColor;
+			get => Props.basePointNextColor;
 			set => Props.basePointNextColor = value;
 		}
 
 		public static string BasePointSolveFailedColor
 		{
-			get => (string)Props.basePointSolveFailedColor;
+			get => Props.basePointSolveFailedColor;
 			set => Props.basePointSolveFailedColor = value;
 		}
 
 		public static string BasePointSolveSuccessfulColor
 		{
-			get => (string)Props.basePointSolveSuccessfulColor;
+			get => Props.basePointSolveSuccessfulColor;
 			set => Props.basePointSolveSuccessfulColor = value;
 		}
 
 		public static string RefinementPointColor
 		{
-			get => (string)Props.refinementPointColor;
+			get => Props.refinementPointColor;
 			set => Props.refinementPointColor = value;
 		}
 
 		public static string RefinementPointNextColor
 		{
-			get => (string)Props.refinementPointNextColor;
+			get => Props.refinementPointNextColor;
 			set => Props.refinementPointNextColor = value;
 		}
 
 		public static string RefinementPointSolveFailedColor
 		{
-			get => (string)Props.refinementPointSolveFailedColor;
+			get => Props.refinementPointSolveFailedColor;
 			set => Props.refinementPointSolveFailedColor = value;
 		}
 
 		public static string RefinementPointSolveSuccessfulColor
 		{
-			get => (string)Props.refinementPointSolveSuccessfulColor;
+			get => Props.refinementPointSolveSuccessfulColor;
 			set => Props.refinementPointSolveSuccessfulColor = value;
 		}
 
 		public static string FinalsSource
 		{
-			get => (string)Props.finalsSource;
+			get => Props.finalsSource;
 			set => Props.finalsSource = value;
 		}
 
 		public static string TAIUTCSource
 		{
-			get => (string)Props.taiUTCSource;
+			get => Props.taiUTCSource;
 			set => Props.taiUTCSource = value;
 		}
 
@@ -276,19 +276,19 @@ namespace Norvetor.ModelCreator.Settings
 
 		public static string SGPServerAddress
 		{
-			get => (string)Props.sgpServerAddress;
+			get => Props.sgpServerAddress;
 			set => Props.sgpServerAddress = value;
 		}
 
 		public static string NINAServerAddress
 		{
-			get => (string)Props.ninaServerAddress;
+			get => Props.ninaServerAddress;
 			set => Props.ninaServerAddress = value;
 		}
 
 		public static string UpdateServer
 		{
-			get => (string)Props.updateServer;
+			get => Props.updateServer;
 			set => Props.updateServer = value;
 		}
 

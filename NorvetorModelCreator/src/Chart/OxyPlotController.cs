@@ -96,7 +96,7 @@ namespace Norvetor.ModelCreator.Chart
                     return;
                 }
 
-                maskPointManager.RemovePoint((double) args.HitTestResult.Index);
+                maskPointManager.RemovePoint(args.HitTestResult.Index);
                 return;
             }
 
@@ -110,17 +110,17 @@ namespace Norvetor.ModelCreator.Chart
             }
         }
 
-        private static bool IsHittingMask(object args)
+        private static bool IsHittingMask(OxyMouseDownEventArgs args)
         {
-            HitTestResult hitResult = ((OxyMouseDownEventArgs) args).HitTestResult;
+            HitTestResult hitResult = args.HitTestResult;
             return hitResult != null &&
                    hitResult.Element.ToString().Equals(typeof(OxyPlotMaskAreaSeries).FullName,
                                                        StringComparison.OrdinalIgnoreCase);
         }
 
-        private static bool IsHittingMaskSeries(object hitResult)
+        private static bool IsHittingMaskSeries(HitTestResult hitResult)
         {
-            return hitResult != null && ((HitTestResult) hitResult).Element.ToString().Equals(typeof(OxyPlotMaskAreaSeries).FullName,
+            return hitResult != null && hitResult.Element.ToString().Equals(typeof(OxyPlotMaskAreaSeries).FullName,
                                                                                                StringComparison.OrdinalIgnoreCase);
         }
 

@@ -109,7 +109,7 @@ internal sealed class OxyPlotModel : PlotModel
     {
         if (MessageConstants.Mount.Equals(e.Message, StringComparison.OrdinalIgnoreCase))
         {
-            ((ScatterSeries<ScatterPoint>)this.MountPositionSeries).Points.Clear();
+            this.MountPositionSeries.Points.Clear();
             this.InvalidatePlot(true);
         }
     }
@@ -117,8 +117,8 @@ internal sealed class OxyPlotModel : PlotModel
     {
         if (MessageConstants.Location.Equals(e.Message, StringComparison.OrdinalIgnoreCase))
         {
-            ((ScatterSeries<ScatterPoint>)this.MountPositionSeries).Points.Clear();
-            ((ScatterSeries<ScatterPoint>)this.MountPositionSeries).Points.Add(new ScatterPoint(e.Az, e.El));
+            this.MountPositionSeries.Points.Clear();
+            this.MountPositionSeries.Points.Add(new ScatterPoint(e.Az, e.El));
             this.InvalidatePlot(true);
         }
     }

@@ -24,10 +24,8 @@ namespace Norvetor.ModelCreator.Chart {
 		void AddOrToggleModelPoint(OxyMouseDownEventArgs args) {
 			var clickLocation = GetClickLocation(args);
 			if(args.HitTestResult?.Item is ModelPoint point) {
-				bool flag = args.HitTestResult.Element.ToString()
-					.Equals(typeof(OxyPlotPointScatterSeries).FullName, StringComparison.OrdinalIgnoreCase);
-
-				if(flag) ToggleIsBasePoint(point);
+				if(args.HitTestResult.Element.ToString()
+					.Equals(typeof(OxyPlotPointScatterSeries).FullName, StringComparison.OrdinalIgnoreCase)) ToggleIsBasePoint(point);
 			} else {
 				pointManager.AddNewPoint(clickLocation);
 			}
@@ -37,21 +35,11 @@ namespace Norvetor.ModelCreator.Chart {
 		void BindRightMouseClick() => this.BindMouseDown(OxyMouseButton.Right, new DelegatePlotCommand<OxyMouseDownEventArgs>(
 			(view, controller, args) => RightMouseClick(args)));
 		System.Windows.Point GetClickLocation(OxyMouseDownEventArgs args) {
-			//Assign polarAxes
-			var polarMagnitudeAxis = (MagnitudeAxis)PlotModel.Axes.Where(a => a.Maximum.Equals(90d)).First();
-			var polarAngleAxis = (AngleAxis)PlotModel.Axes.Where(a => a.Maximum.Equals(360d)).First();
-
-			//Transform positions
-			polarMagnitudeAxis.InverseTransform(args.Position.X, 180d - args.Position.Y, polarAngleAxis);
-			polarMagnitudeAxis.InverseTransform(args.Position.Y, args.Position.X, polarAngleAxis);
-
-			var iFactor = OxyPlot.Axes.Axis.InverseTransform(args.Position,
+			var dataPoint = Axis.InverseTransform(args.Position,
 				PlotModel.Axes.Where(a => a.Maximum.Equals(90d)).First(),
 				PlotModel.Axes.Where(a => a.Maximum.Equals(360d)).First());
 
-			var clickLocation = new System.Windows.Point((iFactor.Y * 180 / Math.PI % 360 + 360) % 360, 90 - iFactor.X);
-
-			return clickLocation;
+			return new System.Windows.Point((dataPoint.Y * 180 / Math.PI % 360 + 360) % 360, 90 - dataPoint.X);
 		}
 		void LeftMouseClick(OxyMouseDownEventArgs args) => AddOrToggleModelPoint(args);
 		void RemoveModelPoint(ModelPoint point) => pointManager.RemovePoint(point);

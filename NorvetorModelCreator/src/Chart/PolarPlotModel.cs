@@ -68,7 +68,7 @@ internal sealed class PolarPlotModel : PlotModel
     {
         foreach (OxyPlotPointSeries pointSeries in Enum.GetValues(typeof(OxyPlotPointSeries)))
         {
-            var seriesDetails = GetAttribute<SeriesDetailsAttribute>((Enum)pointSeries);
+            var seriesDetails = GetAttribute<SeriesDetailsAttribute>(pointSeries);
 
             switch (pointSeries)
             {

@@ -9,8 +9,7 @@ internal sealed class CameraChooserEnableConverter : IValueConverter {
     private CameraChooserEnableConverter() {
     }
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture) {
-        var val = (Enum) value;
-        return EnumUtil.GetCameraChooserEnabled(val);
+        return EnumUtil.GetCameraChooserEnabled((Enum) value);
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) {

@@ -12,9 +12,7 @@ internal sealed class CameraNameConverter : IMultiValueConverter {
     public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture) {
         if (values[1] is not IProfile profile) return string.Empty;
         _ = (string) values[0];
-        var cameraType = profile.CameraType;
-
-        switch (cameraType) {
+        switch (profile.CameraType) {
             case CameraSoftwareSupported.SGP:
                 return GetDisplayName(profile.SGPCameraModel);
             case CameraSoftwareSupported.NINA:

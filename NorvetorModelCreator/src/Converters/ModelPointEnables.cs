@@ -46,10 +46,10 @@ namespace Norvetor.ModelCreator.Converters
         public object Convert(object[] values, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             return values == null
-                ? (object)false
+                ? false
                 : values[0] == null
-                            ? (object)false
-                            : !(bool)values[0] && values[1] is not null ? (object)true : (object)false;
+                            ? false
+                            : !(bool)values[0] && values[1] is not null ? true : false;
         }
 
         public object[] ConvertBack(object value, System.Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
@@ -73,12 +73,12 @@ namespace Norvetor.ModelCreator.Converters
         public object Convert(object[] values, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             return values == null
-                ? (object)false
+                ? false
                 : values[0] == null
-                            ? (object)false
+                            ? false
                             : !(bool)values[0] && values[1] is not null
-                                ? (object)true
-                                : (object)false;
+                                ? true
+                                : false;
         }
 
         public object[] ConvertBack(object value, System.Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)

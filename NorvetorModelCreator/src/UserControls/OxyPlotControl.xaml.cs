@@ -28,7 +28,7 @@ namespace Norvetor.ModelCreator.UserControls
 
         private void ChartEventHandler(ChartEvent e)
         {
-            if (ChartNames.CHART_CONTEXT_MENU_NAME.Equals(e.Message, StringComparison.OrdinalIgnoreCase) is true)
+            if (ChartNames.CHART_CONTEXT_MENU_NAME.Equals(e.Message, StringComparison.OrdinalIgnoreCase))
             {
                 contextMenu.IsOpen = true;
             }

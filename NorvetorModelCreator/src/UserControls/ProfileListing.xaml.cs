@@ -68,7 +68,7 @@ namespace Norvetor.ModelCreator.UserControls
             if (result == true)
                 try
                 {
-                    var newName = (string) profileNameWindow.GetProfileName();
+                    var newName = profileNameWindow.GetProfileName();
                     if (string.IsNullOrWhiteSpace(newName) || newName.Equals(selectedProfile.ProfileName))
                         return;
                     ((EquipmentProfileConfigurationViewModel) DataContext).RenameSelectedProfile(selectedProfile,

@@ -11,7 +11,7 @@ namespace Norvetor.ModelCreator.Utilities
 
         public object Data
         {
-            get => (object) GetValue(DataProperty);
+            get => GetValue(DataProperty);
             set => SetValue(DataProperty, value);
         }
 

@@ -39,11 +39,7 @@ namespace Norvetor.ModelCreator.ViewModels
 
 		private void ProfileEventHandler(ProfileEvent e)
 		{
-			const StringComparison compareArgs = StringComparison.OrdinalIgnoreCase;
-			const string SET_ACTIVE_PROFILE = ProfileEvents.SET_ACTIVE_PROFILE;
-			string eventName = e.Message;
-
-			if (SET_ACTIVE_PROFILE.Equals(eventName, compareArgs) || ProfileEvents.UPDATE.Equals(eventName, compareArgs))
+			if (ProfileEvents.SET_ACTIVE_PROFILE.Equals(e.Message, StringComparison.OrdinalIgnoreCase) || ProfileEvents.UPDATE.Equals(e.Message, StringComparison.OrdinalIgnoreCase))
 			{
 				SetMaskAndModelNames();
 			}

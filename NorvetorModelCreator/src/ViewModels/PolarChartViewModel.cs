@@ -11,7 +11,7 @@ namespace Norvetor.ModelCreator.ViewModels
 		public PolarChartViewModel()
 		{
 			PolarPlotController = IoC.Get<PolarPlotController>();
-			PolarPlotModel = (PolarPlotModel)PolarPlotController.PlotModel;
+			PolarPlotModel = PolarPlotController.PlotModel;
 		}
 
 		public void Cleanup()

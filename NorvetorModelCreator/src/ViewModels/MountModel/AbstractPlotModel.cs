@@ -58,7 +58,6 @@ internal abstract class AbstractPlotModel : PlotModel
 
     protected void HandleModelData(ModelInformation modelInformation)
     {
-        const bool updateData = true;
         if (modelInformation.WorstPoint is not null
             && modelInformation.BestPoint is not null)
         {
@@ -67,15 +66,14 @@ internal abstract class AbstractPlotModel : PlotModel
             AddModelPoints(modelInformation);
         }
 
-        InvalidatePlot(updateData);
+        InvalidatePlot(true);
     }
 
     private void MountModelEventHandler(MountModelEvent e)
     {
         if (string.Equals(EventMessages.ModelChanged, e.Message, StringComparison.OrdinalIgnoreCase))
         {
-            ModelInformation modelInformation = mount.GetModelInformation();
-            HandleModelData(modelInformation);
+            HandleModelData(mount.GetModelInformation());
         }
     }
 

@@ -9,7 +9,7 @@ internal sealed class ModelPlotViewModel {
 
     public ModelPlotViewModel(XYModelPlotController controller) {
         ModelPlotController = controller;
-        ModelPlotModel = (XYModelPlotModel)controller.PlotModel;
+        ModelPlotModel = controller.PlotModel;
     }
 
     public void Cleanup() {

@@ -9,7 +9,7 @@ internal sealed class PolarPlotViewModel {
 
     public PolarPlotViewModel(PolarPlotController controller) {
         PolarPlotController = controller;
-        PolarPlotModel = (PolarPlotModel)controller.PlotModel;
+        PolarPlotModel = controller.PlotModel;
     }
 
     public void Cleanup() {
