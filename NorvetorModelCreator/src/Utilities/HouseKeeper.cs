@@ -1,44 +1,12 @@
 namespace Norvetor.ModelCreator.Utilities
 {
-	using ASCOM.Utilities;
-	using Norvetor.ModelCreator.Chart;
 	using Norvetor.ModelCreator.Core.Logging;
-	using Norvetor.ModelCreator.Core.Points;
 	using Norvetor.ModelCreator.Core.Utilities;
 	using Norvetor.ModelCreator.Settings;
-	using OxyPlot.Wpf;
 	using System;
-	using System.Collections.ObjectModel;
-	using System.ComponentModel;
 	using System.Linq;
 	using System.Text.RegularExpressions;
-	using System.Windows.Data;
 
-	internal static class ChartUtility
-	{
-		public static void ConfigureAsPolarSeries(this OxyPlotPointScatterSeries series)
-        {
-            series.DataFieldY = series.DataFieldX;
-            series.DataFieldX = "X";
-            series.Title = string.Empty;
-        }
-
-		public static ICollectionView CreateCollectionView<T>(OxyPlotPointSeries series, SeriesDetailsAttribute details, ObservableCollection<T> source)
-        {
-            if (series.Equals(OxyPlotPointSeries.MaskPoint))
-            {
-                return CollectionViewSource.GetDefaultView(source);
-            }
-            var view = new CollectionView(source);
-            view.Filter = delegate (object p)
-            {
-                var point = (ModelPoint)p;
-                return (point.PointType.Equals(details.PointType) && point.PointState.Equals(details.PointState));
-            };
-            return view;
-        }
-	}
-	
 	internal sealed class HouseKeeper
 	{
 		private readonly IApplicationConfiguration configuration;
