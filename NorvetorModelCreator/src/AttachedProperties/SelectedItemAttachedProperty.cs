@@ -10,19 +10,19 @@ namespace Norvetor.ModelCreator.AttachedProperties
 	internal static class SelectedItemAttachedProperty
 	{
 		public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.RegisterAttached("SelectedItem",
-			typeof(ModelPointInformation), typeof(SelectedItemAttachedProperty), new PropertyMetadata(null, OnSelectingItemChanged));
+			typeof(ModelPointInformation), typeof(SelectedItemAttachedProperty), new PropertyMetadata(null, OnSelectedItemChanged));
 
-		internal static ModelPointInformation GetSelectingItem(DependencyObject target)
+		internal static ModelPointInformation GetSelectedItem(DependencyObject target)
 		{
 			return (ModelPointInformation) target.GetValue(SelectedItemProperty);
 		}
 
-		internal static void SetSelectingItem(DependencyObject target, ModelPointInformation value)
+		internal static void SetSelectedItem(DependencyObject target, ModelPointInformation value)
 		{
 			target.SetValue(SelectedItemProperty, value);
 		}
 
-		private static void OnSelectingItemChanged(object sender, DependencyPropertyChangedEventArgs e)
+		private static void OnSelectedItemChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
 			if (sender is DataGrid grid && grid.SelectedItem != null)
 			{

@@ -63,7 +63,7 @@ namespace Norvetor.ModelCreator.Chart
 
         private void ChartEventHandler(ChartEvent e)
         {
-            if (Strings.ShowLables.Equals(e.Message, StringComparison.OrdinalIgnoreCase))
+            if (Strings.ShowLabels.Equals(e.Message, StringComparison.OrdinalIgnoreCase))
             {
                 showNumberLabels = true;
                 PlotModel.InvalidatePlot(true);

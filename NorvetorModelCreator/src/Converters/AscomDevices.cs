@@ -9,7 +9,7 @@ namespace Norvetor.ModelCreator.Converters
 
     internal abstract class AbstractAscomNameConverter : IValueConverter
     {
-        protected string deviveType;
+        protected string deviceType;
 
         /// <summary>
         ///     Takes a ASCOM device ID (name) and returns the Display display value
@@ -22,7 +22,7 @@ namespace Norvetor.ModelCreator.Converters
         /// <returns></returns>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            using (AscomProfileHelper ascomProfileHelper = new AscomProfileHelper(deviveType, value as string))
+            using (AscomProfileHelper ascomProfileHelper = new AscomProfileHelper(deviceType, value as string))
             {
                 return ascomProfileHelper.GetDisplayValue();
             }
@@ -41,7 +41,7 @@ namespace Norvetor.ModelCreator.Converters
     {
         public AscomMountNameConverter() : base()
         {
-            deviveType = Settings.BuiltinAscomDevices.MountDevice;
+            deviceType = Settings.BuiltinAscomDevices.MountDevice;
         }
 
         public static AscomMountNameConverter Instance = new AscomMountNameConverter();
@@ -54,7 +54,7 @@ namespace Norvetor.ModelCreator.Converters
     {
         public AscomDomeNameConverter() : base()
         {
-            deviveType = Settings.BuiltinAscomDevices.DomeDevice;
+            deviceType = Settings.BuiltinAscomDevices.DomeDevice;
         }
 
         public static AscomDomeNameConverter Instance = new AscomDomeNameConverter();
@@ -67,7 +67,7 @@ namespace Norvetor.ModelCreator.Converters
     {
         public AscomObsCondNameConverter() : base()
         {
-            deviveType = Settings.BuiltinAscomDevices.ObsCondDevice;
+            deviceType = Settings.BuiltinAscomDevices.ObsCondDevice;
         }
 
         public static AscomObsCondNameConverter Instance = new AscomObsCondNameConverter();

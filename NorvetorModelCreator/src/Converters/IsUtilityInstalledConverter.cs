@@ -22,9 +22,9 @@ namespace Norvetor.ModelCreator.Converters
         {
             ISoftwareRegistry softwareRegistry = ModelCreator.Core.DependencyInjection.IoC.Get<ISoftwareRegistry>();
 
-            _ = System.Enum.TryParse((string)parameter, out UtilitiesSupported didParse);
+            _ = System.Enum.TryParse((string)parameter, out UtilitiesSupported utility);
 
-            return softwareRegistry.GetUtilityDetails(didParse) is not null;
+            return softwareRegistry.GetUtilityDetails(utility) is not null;
         }
 
         public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -5,7 +5,7 @@ namespace Norvetor.ModelCreator.Properties
     /// </summary>
     internal static class Strings
     {
-        public static string ShowLables => "Show labels";
+        public static string ShowLabels => "Show labels";
 
         public static string HideLabels => "Hide labels";
 

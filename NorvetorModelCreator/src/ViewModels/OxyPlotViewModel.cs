@@ -34,7 +34,7 @@ namespace Norvetor.ModelCreator.ViewModels
 		private void SendShowPointNumbers()
 		{
 			AppSettings.ShowPointNumber = ShowPointNumbers.Value;
-			IoC.Get<IEventRegistry>().CreateEvent(new ChartEvent(ShowPointNumbers.Value ? Strings.ShowLables : Strings.HideLabels));
+			IoC.Get<IEventRegistry>().CreateEvent(new ChartEvent(ShowPointNumbers.Value ? Strings.ShowLabels : Strings.HideLabels));
 		}
 
 		private void ProfileEventHandler(ProfileEvent e)

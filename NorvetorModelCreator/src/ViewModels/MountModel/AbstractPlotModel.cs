@@ -84,7 +84,7 @@ internal abstract class AbstractPlotModel : PlotModel
 
     public void HighlightPoint(int number)
     {
-        ResetHightlight();
+        ResetHighlight();
 
         ScatterSeries scatterSeries = (ScatterSeries)Series[number];
         scatterSeries.MarkerSize = scatterSeries.MarkerSize * 2;
@@ -92,7 +92,7 @@ internal abstract class AbstractPlotModel : PlotModel
         InvalidatePlot(true);
     }
 
-    private void ResetHightlight()
+    private void ResetHighlight()
     {
         Series.ForEach(s =>
         {

@@ -15,7 +15,7 @@ internal sealed class PolarPlotModel : AbstractPlotModel {
     }
 
     protected override ScatterSeries GetSeriesWithPoint(ModelPointInformation point, ModelInformation modelInformation) {
-        var series = new ScatterSeries { MarkerSize = 4 };
+        var series = new ScatterSeries { MarkerSize = defaultPointSize };
         var delta = point.PointRMS - modelInformation.BestPoint.PointRMS;
         var highRMSPoint = new ScatterPoint(point.PointRMS, point.ErrorAngle);
         series.MarkerFill = GetColorByOffset(delta);

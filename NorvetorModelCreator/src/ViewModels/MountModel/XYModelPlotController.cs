@@ -9,18 +9,18 @@ namespace Norvetor.ModelCreator.ViewModels.MountModel
 {
     internal sealed class XYModelPlotController : PlotController
     {
-        private readonly XYModelPlotModel bw;
+        private readonly XYModelPlotModel plotModel;
         private readonly MountModelOnlineViewModel viewModel;
 
         public XYModelPlotController(MountModelOnlineViewModel viewModel)
         {
-            bw = IoC.Get<XYModelPlotModel>();
+            plotModel = IoC.Get<XYModelPlotModel>();
             BindLeftMouseClick();
             this.viewModel = viewModel;
             SubscribeToPointSelection();
         }
 
-        public XYModelPlotModel PlotModel => bw;
+        public XYModelPlotModel PlotModel => plotModel;
 
         public void Cleanup()
         {

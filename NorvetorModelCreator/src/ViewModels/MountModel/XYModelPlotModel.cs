@@ -21,7 +21,7 @@ namespace Norvetor.ModelCreator.ViewModels.MountModel
         {
             var series = new ScatterSeries
             {
-                MarkerSize = 4
+                MarkerSize = defaultPointSize
             };
 
 
@@ -38,16 +38,16 @@ namespace Norvetor.ModelCreator.ViewModels.MountModel
 
         protected override void SetAxisLimits(ModelInformation modelInformation)
         {
-            SetXAxisLimits(xAxis, Math.Ceiling(Math.Max(modelInformation.XPosMax, Math.Abs(
+            SetAxisRange(xAxis, Math.Ceiling(Math.Max(modelInformation.XPosMax, Math.Abs(
                 modelInformation.XPosMin) + 1)));
 
-            SetXAxisLimits(yAxis, Math.Ceiling(Math.Max(modelInformation.YPosMax, Math.Abs(
+            SetAxisRange(yAxis, Math.Ceiling(Math.Max(modelInformation.YPosMax, Math.Abs(
                 modelInformation.YPosMin) + 1)));
 
             ResetAllAxes();
         }
 
-        private void SetXAxisLimits(LinearAxis axis, double limit)
+        private void SetAxisRange(LinearAxis axis, double limit)
         {
             axis.Maximum = limit;
             axis.Minimum = -limit;
