@@ -48,7 +48,7 @@ namespace Norvetor.ModelCreator.Chart
         private static OxyImage GetOxyImageFromPng()
         {
             using var bitmap = new Bitmap(Resources.PauseSign);
-            using System.IO.Stream stream = new MemoryStream();
+            using Stream stream = new MemoryStream();
             bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
             stream.Position = 0;
             return new OxyImage(stream);

@@ -43,7 +43,7 @@ namespace Norvetor.ModelCreator.Chart
             var number = 1;
             pointManager.PointList.ForEach(p =>
             {
-                var screenPoint = new ScreenPoint();
+                ScreenPoint screenPoint;
                 if (isPolar)
                 {
                     screenPoint = PlotModel.Axes.First(x => x.Maximum.Equals(90))

@@ -47,14 +47,12 @@ namespace ModelCreator
             AppSettings.UpdateServerAddresses();
 
             // Create the startup window
-            var wnd = new MainWindow();
-            MainWindow = wnd;
+            MainWindow = new MainWindow();
 
             MainWindow.Show();
 
             var profileManager = IoC.Get<IProfileManager>();
-            var lastProfileSelection = AppSettings.LastProfileSelection;
-            profileManager.RestoreLastProfileSelection(lastProfileSelection);
+            profileManager.RestoreLastProfileSelection(AppSettings.LastProfileSelection);
 
             ToolTipService.ShowOnDisabledProperty.OverrideMetadata(typeof(Control), new FrameworkPropertyMetadata(true));
 

@@ -5,11 +5,11 @@ namespace Norvetor.ModelCreator.UserControls
 
     public partial class ModelFileSettingsDefinition : UserControl
     {
+        /// <summary>
+        /// Class constructor
+        /// </summary>
         public ModelFileSettingsDefinition()
         {
-            /// <summary>
-            /// Class constructor
-            /// </summary>
             InitializeComponent();
         }
     }

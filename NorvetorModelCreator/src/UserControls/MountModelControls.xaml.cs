@@ -14,8 +14,7 @@ namespace Norvetor.ModelCreator.UserControls
         private void SaveNewModel_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             EnterMountModelNameWindow enterNewModelNameWindow = new EnterMountModelNameWindow();
-            bool? dialogResult = enterNewModelNameWindow.ShowDialog();
-            if (dialogResult == true) {
+            if (enterNewModelNameWindow.ShowDialog() == true) {
                 var modelName = enterNewModelNameWindow.GetModelName();
                 (DataContext as MountModelOnlineViewModel).SaveNewModel(modelName);
             }

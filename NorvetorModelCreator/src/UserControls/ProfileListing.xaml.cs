@@ -42,8 +42,7 @@ namespace Norvetor.ModelCreator.UserControls
             var profileNameWindow =
                 new EnterProfileNameWindow("Enter a name for the new profile", "Save new profile", null);
             profileNameWindow.WindowStartupLocation = WindowStartupLocation.CenterScreen;
-            bool? result = profileNameWindow.ShowDialog();
-            if (result == true)
+            if (profileNameWindow.ShowDialog() == true)
                 try
                 {
                     var profileName = profileNameWindow.GetProfileName();
@@ -64,8 +63,7 @@ namespace Norvetor.ModelCreator.UserControls
             var profileNameWindow = new EnterProfileNameWindow("Enter a new name for the profile", "Rename profile",
                 selectedProfile.ProfileName);
             profileNameWindow.WindowStartupLocation = WindowStartupLocation.CenterScreen;
-            bool? result = profileNameWindow.ShowDialog();
-            if (result == true)
+            if (profileNameWindow.ShowDialog() == true)
                 try
                 {
                     var newName = profileNameWindow.GetProfileName();

@@ -36,7 +36,7 @@ namespace Norvetor.ModelCreator.Windows
 
         private void Customize_Click(object sender, RoutedEventArgs e)
         {
-            var window = new Windows.CustomizationWindow();
+            var window = new CustomizationWindow();
             window.ShowDialog();
         }
 
